@@ -1,0 +1,61 @@
+using InterfaceService.Services;
+using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
+
+namespace ShareComponent.Shared
+{
+
+    public partial class BreakDownCombo : IDisposable
+    {
+        [Parameter]
+        public string archetype { get; set; }
+        [Parameter]
+        public string gameplay { get; set; }
+        [Inject] IPersistentComponentState ApplicationState { get; set; }
+        [Inject] IComboService comboService { get; set; }
+        public List<Combo> ItemList = new();
+        public Combo Combo = new();
+        PersistingComponentStateSubscription persistingSubscription;
+        public string ItemListKey => "BreakDownCombo-ItemList-" + archetype + "-" + gameplay;
+        public string ComboKey => "BreakDownCombo-Combo-" + archetype + "-" + gameplay;
+        [Parameter]
+        public bool IsMetaDuelist { get; set; } = false;
+
+        protected override async Task OnParametersSetAsync()
+        {
+            persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
+            if (!ApplicationState.TryTakeFromJson(ItemListKey, out List<Combo> _itemList)
+                || !ApplicationState.TryTakeFromJson(ComboKey, out Combo _combo))
+            {
+                await GetData();
+            }
+            else
+            {
+                ItemList = _itemList;
+                Combo = _combo;
+            }
+        }
+
+        private Task Persist()
+        {
+            ApplicationState.PersistAsJson(ItemListKey, ItemList);
+            ApplicationState.PersistAsJson(ComboKey, Combo);
+            return Task.CompletedTask;
+        }
+        public async Task GetData()
+        {
+            ItemList = await comboService.GetComboByArchetypeGameplay(archetype, gameplay);
+            Combo = ItemList.LastOrDefault();
+            if (Combo != null)
+            {
+                ItemList.Remove(Combo);
+            }
+        }
+        void IDisposable.Dispose()
+        {
+            persistingSubscription.Dispose();
+        }
+    }
+}

@@ -1,0 +1,149 @@
+using InterfaceService.Services;
+using InterfaceService.State;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Authorization;
+using Microsoft.AspNetCore.Components.Web;
+using ShareLoading;
+using ShopService.Services;
+using ZENRETIA2.Shared;
+using ZENRETIA2.Shared.Extension;
+
+namespace ShareComponent.Shared
+{
+    public partial class ShoppingCart
+    {
+        [Inject]
+        private IUserService _userService { get; set; }
+        [Inject]
+        private IAuthenticationStateProvider AuthenticationStateProvider { get; set; }
+
+        [Inject]
+        private NavigationManager NavigationManager { get; set; }
+
+        [Inject]
+        private IShopService _shopService { get; set; }
+        [Inject]
+        private IShoppingCart _shoppingCart { get; set; }
+        public AuthenticationState authentication;
+        public List<Cart> Carts = new List<Cart>();
+        public CustomUser User = new CustomUser();
+        public bool IsAuthenticated;
+        public bool IsShopAvailable;
+
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            if (firstRender)
+            {
+                var authState = await AuthenticationStateProvider.GetAuthenticationStateAsync();
+                var isAuthenticated = authState.Item1;
+                var email = authState.Item2;
+                IsAuthenticated = isAuthenticated;
+                if (IsAuthenticated)
+                {
+                    User = await _userService.GetSingleUserByEmail(email);
+                    Carts = await _shopService.GetCurrentCart();
+                    var Carts2 = await _shopService.GetCurrentUserCart(User.Id);
+                    if (Carts.SequenceEqual(Carts2) == false)
+                    {
+                        var isCurrentCartSmaller = Carts.Count < Carts2.Count;
+
+                        if (isCurrentCartSmaller == true)
+                        {
+                            Carts = Carts2;
+                        }
+                        else
+                        {
+                            // Logic merge for local cart to db
+                            foreach (Cart cart in Carts)
+                            {
+                                cart.CustomUserId = User.Id;
+                            }
+                            await _shopService.AddListCart(Carts);
+
+                            // get back into current cart
+                            Carts = await _shopService.GetCurrentUserCart(User.Id);
+                        }
+
+
+                        if (Carts.Select(c => c.CustomUserId).Any(d => string.IsNullOrEmpty(d) == true) && isCurrentCartSmaller == false && Carts.Any())
+                        {
+                            // Logic merge for local cart to db
+                            foreach (Cart cart in Carts)
+                            {
+                                cart.CustomUserId = User.Id;
+                            }
+                            await _shopService.AddListCart(Carts);
+
+                            // get back into current cart
+                            Carts = await _shopService.GetCurrentUserCart(User.Id);
+                        }
+                    }
+
+                    await _shopService.SetCurrentCart(Carts);
+                }
+                else
+                {
+                    Carts = await _shopService.GetCurrentCart();
+                }
+                StateHasChanged();
+            }
+        }
+
+        protected override async Task OnParametersSetAsync()
+        {
+
+            IsShopAvailable = NavigationManager.Uri.Contains("localhost") || NavigationManager.Uri.Contains("test-site.example");
+            StateHasChanged();
+        }
+
+        protected override async Task OnInitializedAsync()
+        {
+            _shoppingCart.OnMessage += MessageHandler;
+        }
+
+        public void Dispose()
+        {
+            _shoppingCart.OnMessage -= MessageHandler;
+        }
+
+        async Task MessageHandler(Cart cart)
+        {
+            if (cart != null)
+            {
+                await ReloadCart();
+            }
+        }
+
+        async Task RemoveCart(Cart cart)
+        {
+            if (cart != null)
+            {
+                if (NavigationManager.Uri.Contains("checkout/review") == false)
+                {
+                    var carts = await _shopService.GetCurrentCart();
+
+                    if (carts != null)
+                    {
+                        var indexedCart = Carts.IndexOf(cart);
+                        carts.RemoveAt(indexedCart);
+
+                        StateHasChanged();
+
+                        await _shopService.RemoveCart(cart);
+                    }
+
+                    await _shopService.SetCurrentCart(carts);
+
+                    await _shoppingCart.SendMessage(cart);
+                    StateHasChanged();
+                }
+            }
+        }
+
+        async Task ReloadCart()
+        {
+            Carts = await _shopService.GetCurrentCart();
+            StateHasChanged();
+        }
+    }
+}

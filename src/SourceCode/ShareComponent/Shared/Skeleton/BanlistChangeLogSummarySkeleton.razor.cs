@@ -1,0 +1,8 @@
+using Microsoft.AspNetCore.Components;
+
+namespace ShareComponent.Shared.Skeleton
+{
+    public partial class BanlistChangeLogSummarySkeleton : ComponentBase
+    {
+    }
+}
