@@ -15,8 +15,8 @@ namespace ShareComponent.Shared
         public string gameplay { get; set; }
         [Inject] IPersistentComponentState ApplicationState { get; set; }
         [Inject] IComboService comboService { get; set; }
-        public List<Combo> ItemList = new();
-        public Combo Combo = new();
+        public List<YGOVN2.Shared.Combo> ItemList = new();
+        public YGOVN2.Shared.Combo Combo = new();
         PersistingComponentStateSubscription persistingSubscription;
         public string ItemListKey => "BreakDownCombo-ItemList-" + archetype + "-" + gameplay;
         public string ComboKey => "BreakDownCombo-Combo-" + archetype + "-" + gameplay;
@@ -26,8 +26,8 @@ namespace ShareComponent.Shared
         protected override async Task OnParametersSetAsync()
         {
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
-            if (!ApplicationState.TryTakeFromJson(ItemListKey, out List<Combo> _itemList)
-                || !ApplicationState.TryTakeFromJson(ComboKey, out Combo _combo))
+            if (!ApplicationState.TryTakeFromJson(ItemListKey, out List<YGOVN2.Shared.Combo> _itemList)
+                || !ApplicationState.TryTakeFromJson(ComboKey, out YGOVN2.Shared.Combo _combo))
             {
                 await GetData();
             }

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
-using ZENRETIA2.Shared;
+using YGOVN2.Shared;
 
 namespace ShareComponent.Shared
 {

@@ -2,7 +2,7 @@ using InterfaceService.Services.Common;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
-using ZENRETIA2.Shared;
+using YGOVN2.Shared;
 
 namespace ShareComponent.Shared;
 

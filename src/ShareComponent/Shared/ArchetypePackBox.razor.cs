@@ -2,8 +2,8 @@ using InterfaceService.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using ShareComponent.Shared.Skeleton;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
 
 namespace ShareComponent.Shared
 {

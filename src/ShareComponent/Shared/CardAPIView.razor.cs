@@ -1,6 +1,6 @@
 using InterfaceService.Services;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using ShareLoading;

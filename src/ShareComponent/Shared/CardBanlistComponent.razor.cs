@@ -1,5 +1,5 @@
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using ShareLoading;
-using ZENRETIA2.Shared;
+using YGOVN2.Shared;
 using System.Net.Http;
 namespace ShareComponent.Shared
 {
@@ -18,7 +18,7 @@ namespace ShareComponent.Shared
         [Parameter] public string Gameplay { get; set; }
         public bool IsLoading;
         public bool Show { get; set; } = false;
-        public List<ZENRETIA2.Shared.StatisticsCard> ItemList = new List<ZENRETIA2.Shared.StatisticsCard>();
+        public List<YGOVN2.Shared.StatisticsCard> ItemList = new List<YGOVN2.Shared.StatisticsCard>();
         public bool IsMetaDuelist;
         private PersistingComponentStateSubscription persistingSubscription;
         public string Key => "CardDetailsAnalytics-" + CardName + "-" + Gameplay;
@@ -33,7 +33,7 @@ namespace ShareComponent.Shared
         {
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
-            if (ApplicationState.TryTakeFromJson<List<ZENRETIA2.Shared.StatisticsCard>>(Key, out var latestHits))
+            if (ApplicationState.TryTakeFromJson<List<YGOVN2.Shared.StatisticsCard>>(Key, out var latestHits))
             {
                 ItemList = latestHits;
                 IsLoading = false;

@@ -1,7 +1,7 @@
 using System;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using ZENRETIA2.Shared;
+using YGOVN2.Shared;
 
 namespace ShareComponent.Shared
 {

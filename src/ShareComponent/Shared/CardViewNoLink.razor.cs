@@ -3,7 +3,7 @@ using Majorsoft.Blazor.Components.Loading;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using System;
-using ZENRETIA2.Shared;
+using YGOVN2.Shared;
 
 namespace ShareComponent.Shared
 {

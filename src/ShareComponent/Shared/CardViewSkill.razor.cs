@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using System;
 using System.Threading.Tasks;
-using ZENRETIA2.Shared;
+using YGOVN2.Shared;
 
 namespace ShareComponent.Shared
 {

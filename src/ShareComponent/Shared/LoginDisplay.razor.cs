@@ -13,9 +13,9 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using Radzen.Blazor;
 using ShareLoading;
-using ZENRETIA2.Shared.gRPCService;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
+using YGOVN2.Shared.gRPCService;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
 
 namespace ShareComponent.Shared
 {

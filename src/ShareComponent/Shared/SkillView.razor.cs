@@ -3,8 +3,8 @@ using Majorsoft.Blazor.Components.Modal;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
-using ZENRETIA2.Shared.Extension;
-using ZENRETIA2.Shared;
+using YGOVN2.Shared.Extension;
+using YGOVN2.Shared;
 
 namespace ShareComponent.Shared
 {

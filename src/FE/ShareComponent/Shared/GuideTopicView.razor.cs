@@ -10,9 +10,9 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
-using ZENRETIA2.Shared.Extension.Css;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
+using YGOVN2.Shared.Extension.Css;
 
 namespace ShareComponent.Shared
 {

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
 
 namespace ShareComponent.Shared
 {

@@ -4,8 +4,8 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.JSInterop;
 using Radzen;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
 
 namespace ShareComponent.Shared;
 

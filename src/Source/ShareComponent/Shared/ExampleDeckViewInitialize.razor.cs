@@ -8,8 +8,8 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using ShareLoading;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
 
 namespace ShareComponent.Shared
 {
@@ -166,7 +166,7 @@ namespace ShareComponent.Shared
             __builder.CloseComponent();
         }
 
-        private void RenderCardGroup(RenderTreeBuilder __builder, List<ZENRETIA2.Shared.DeckCard> cards, bool showCount)
+        private void RenderCardGroup(RenderTreeBuilder __builder, List<YGOVN2.Shared.DeckCard> cards, bool showCount)
         {
             __builder.OpenElement(0, "div");
             __builder.AddAttribute(1, "class", "row pb-lg-0 pb-2 pt-2");
@@ -188,7 +188,7 @@ namespace ShareComponent.Shared
             __builder.CloseElement();
         }
 
-        private void RenderCard(RenderTreeBuilder __builder, ZENRETIA2.Shared.DeckCard card, bool showCount)
+        private void RenderCard(RenderTreeBuilder __builder, YGOVN2.Shared.DeckCard card, bool showCount)
         {
             __builder.OpenElement(3, "div");
             __builder.AddAttribute(4, "class", "col-2");

@@ -1,5 +1,5 @@
 using Microsoft.AspNetCore.Components;
-using ZENRETIA2.Shared.Extension;
+using YGOVN2.Shared.Extension;
 
 namespace ShareComponent.Shared
 {

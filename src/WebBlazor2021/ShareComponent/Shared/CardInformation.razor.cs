@@ -3,8 +3,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using InterfaceService.Services;
 using Microsoft.AspNetCore.Components;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
 
 namespace ShareComponent.Shared
 {

@@ -20,6 +20,7 @@ using YGOVN2.Shared.Mapper;
 using Microsoft.AspNetCore.Components.Rendering;
 using Majorsoft.Blazor.Components.Loading;
 using Radzen.Blazor;
+using EnumExtensions = YGOVN2.Shared.EnumExtensions;
 using ShareLoading;
 
 namespace ShareComponent.Shared

@@ -5,7 +5,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using System;
 using System.Threading.Tasks;
-using YGOVN2.Shared.StringExtension;
+using static YGOVN2.Shared.StringExtension;
 
 namespace ShareComponent.Shared
 {

@@ -14,6 +14,7 @@ using InterfaceService.State;
 using ShareLoading;
 using Majorsoft.Blazor.Components.Modal;
 using Majorsoft.Blazor.Components.Loading;
+using EnumExtensions = YGOVN2.Shared.EnumExtensions;
 
 namespace ShareComponent.Shared
 {

@@ -10,9 +10,9 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using Radzen;
 using ShareComponent.Shared.Skeleton;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
-using ZENRETIA2.Shared.gRPCService;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
+using YGOVN2.Shared.gRPCService;
 using Preloader = ShareLoading.Preloader;
 
 namespace ShareComponent.Shared

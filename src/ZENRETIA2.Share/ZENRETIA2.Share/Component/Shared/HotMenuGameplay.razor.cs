@@ -4,9 +4,9 @@ using System.Threading.Tasks;
 using InterfaceService.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
-using ZENRETIA2.Shared.gRPCService;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
+using YGOVN2.Shared.gRPCService;
 
 namespace ShareComponent.Shared
 {

@@ -6,8 +6,8 @@ using ShareComponent.Shared.Skeleton;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ZENRETIA2.Shared;
-using ZENRETIA2.Shared.Extension;
+using YGOVN2.Shared;
+using YGOVN2.Shared.Extension;
 
 namespace ShareComponent.Shared
 {
@@ -318,7 +318,7 @@ namespace ShareComponent.Shared
             builder.CloseElement();
         }
 
-        private void BuildCardBox(RenderTreeBuilder builder, List<ZENRETIA2.Shared.DeckCard> cards)
+        private void BuildCardBox(RenderTreeBuilder builder, List<YGOVN2.Shared.DeckCard> cards)
         {
             bool grouped = DeckCard.MainDeckCount > 30 || Deck.GameplayType.Slug.isRushDuel();
 

@@ -1,0 +1,7 @@
+namespace InterfaceService.Services
+{
+    public interface IAnonymousHttpClient
+    {
+        HttpClient CreateAnonymousClient();
+    }
+}

@@ -1,0 +1,8 @@
+namespace InterfaceService.Services
+{
+    public interface IAppService
+    {
+        Task<bool> IsTheSameVersion();
+        string GetAppDownloadUrl();
+    }
+}

@@ -1,0 +1,9 @@
+using YGOVN2.Shared;
+
+namespace InterfaceService.Services
+{
+    public interface IArchetypeService
+    {
+        Task<DeckArchetype> GetArchetypeByGameplayIdAndName(int gameplayId, string name);
+    }
+}

@@ -1,0 +1,7 @@
+namespace InterfaceService.Services
+{
+    public interface IAuthenticationStateProvider
+    {
+        Task<(bool isSuccess, string email)> GetAuthenticationStateAsync();
+    }
+}

@@ -1,0 +1,10 @@
+using YGOVN2.Shared;
+
+namespace InterfaceService.Services
+{
+    public interface IGeneralService
+    {
+        Task SendCardReport(int cardId);
+        Task SendRushCardReport(int cardId);
+    }
+}

@@ -1,0 +1,7 @@
+namespace LogOutService.Services
+{
+    public interface ILogOutService
+    {
+        Task LogOutAsync();
+    }
+}

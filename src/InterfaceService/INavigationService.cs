@@ -1,0 +1,8 @@
+namespace InterfaceService.Services.Common
+{
+    public interface INavigationService
+    {
+        IReadOnlyDictionary<string, string> Routes { get;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using YGOVN2.Shared;
+
+namespace InterfaceService.Services
+{
+    public interface IRullingService
+    {
+        Task<List<QARulling>> GetRullings(string cardName);
+        Task<QARulling> GetSingleRullings(int rullingId);
+    }
+}

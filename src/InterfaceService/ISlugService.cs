@@ -1,0 +1,6 @@
+namespace InterfaceService.Services
+{
+    public interface ISlugService
+    {
+    }
+}

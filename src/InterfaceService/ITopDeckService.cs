@@ -1,0 +1,9 @@
+using YGOVN2.Shared;
+
+namespace InterfaceService.Services
+{
+    public interface ITopDeckService
+    {
+        Task<List<Deck>> GetTopDeckNew(string gameplay);
+    }
+}

@@ -1,0 +1,7 @@
+namespace YGOVN2.Shared
+{
+    public class BanListInfo
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace YGOVN2.Shared
+{
+    public enum CartCategories
+    {
+        [Display(Name = "Deck")] Deck
+    }
+}
