@@ -36,7 +36,6 @@ namespace ShareComponent.Shared
         protected override async Task OnInitializedAsync()
         {
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
-            await GetData();
             StateHasChanged();
 
         }
@@ -51,6 +50,7 @@ namespace ShareComponent.Shared
             {
                 await JSRuntime.InvokeVoidAsync("removePreloader");
                 await JSRuntime.InvokeVoidAsync("activateScrollNav");
+                await GetData();
                 StateHasChanged();
             }
         }
