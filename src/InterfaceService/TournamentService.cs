@@ -1,0 +1,6 @@
+namespace InterfaceService.Services
+{
+    public class TournamentService : ITournamentService
+    {
+    }
+}
