@@ -1,5 +1,4 @@
 using System.Net.Http.Json;
-using System.Reflection;
 
 namespace InterfaceService.Services
 {
@@ -15,7 +14,7 @@ namespace InterfaceService.Services
 
         public async Task<bool> IsTheSameVersion()
         {
-            var clientVersion = typeof(AppService).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion ?? string.Empty;
+            var clientVersion = typeof(AppService).Assembly.GetName().Version.ToString();
             return await _httpClient.GetFromJsonAsync<bool>($"api/App/IsTheSameVersion/{Uri.EscapeDataString(clientVersion)}");
         }
 
