@@ -1,8 +1,24 @@
+using System.Runtime.InteropServices;
+
 namespace YGOVN2.Shared.Extension
 {
     public static class CollectionExtension
     {
-        public static Span<T> SpanLoop<T>(this List<T> list) => System.Runtime.InteropServices.CollectionsMarshal.AsSpan(list);
-        public static bool Any<T>(this List<T> list) => list != null && list.Count > 0;
+        /// <summary>
+        /// The list's items as a span; an empty span for a null list.
+        /// </summary>
+        public static Span<T> SpanLoop<T>(this List<T> list)
+        {
+            if (list == null)
+            {
+                return Span<T>.Empty;
+            }
+            return CollectionsMarshal.AsSpan(list);
+        }
+
+        public static bool Any<T>(this List<T> list)
+        {
+            return list != null && list.Count > 0;
+        }
     }
 }

@@ -10,6 +10,10 @@ namespace YGOVN2.Shared.gRPCService
         public int ExtraDeck { get; set; }
         public int SideDeck { get; set; }
         public int MinDeck { get; set; }
-        public GameplayType ConvertToV1() => null;
+
+        public GameplayType ConvertToV1()
+        {
+            return new GameplayType { Name = Name, Slug = Slug };
+        }
     }
 }
