@@ -7,6 +7,7 @@ namespace Backend
 {
     public class SeedData
     {
+        public string AppVersion { get; set; }
         public List<Format> Formats { get; set; } = new();
         public List<Card> Cards { get; set; } = new();
         public List<Card> RushCards { get; set; } = new();

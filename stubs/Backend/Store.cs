@@ -2,7 +2,6 @@
 // Each public method answers one route (same name as the interface method); answers are computed
 // from the rows and the request. Writes replace the changed list under a lock and last as long as the process.
 using System.Buffers.Binary;
-using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using InterfaceService.Services;
@@ -44,8 +43,12 @@ namespace Backend
         private int nextDeckId;
         private int nextComboId;
 
+        // The version of the current mobile app, from the seed.
+        public string AppVersion { get; set; }
+
         public Store(SeedData seed)
         {
+            AppVersion = seed.AppVersion;
             formats = seed.Formats;
             cards = seed.Cards.Concat(seed.RushCards).ToList();
             rushCardIds = seed.RushCards.Select(c => c.CardId).ToHashSet();
@@ -242,9 +245,7 @@ namespace Backend
         // The client sends the library assembly's informational version; this server was built with the same library.
         public bool IsTheSameVersion(string clientVersion)
         {
-            string serverVersion = typeof(ShareComponent.Shared.SearchCardComponent).Assembly
-                .GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion ?? "";
-            return string.Equals(clientVersion.Split('+')[0], serverVersion.Split('+')[0], StringComparison.OrdinalIgnoreCase);
+            return string.Equals(clientVersion, AppVersion, StringComparison.OrdinalIgnoreCase);
         }
 
         #endregion
