@@ -6,6 +6,6 @@ namespace YGOVN2.Shared
         public string TitleVietSub { get; set; }
         public string QuestionVietSub { get; set; }
         public string AnswerVietSub { get; set; }
-        public List<Card> CardList { get; set; }
+        public List<Card> CardList { get; set; } = new();
     }
 }
