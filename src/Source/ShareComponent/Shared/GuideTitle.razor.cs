@@ -30,7 +30,7 @@ namespace ShareComponent.Shared
                     {
                         var valueToReplace = cardName.Split(", ").ToList()[cardName.Split(", ").Count() - 2];
                         var valueReplace = (IsMetaDuelist ? "and" : "và") + " " + valueToReplace;
-                        cardName = cardName.Replace(valueToReplace, valueReplace);
+                        cardName = cardName.Substring(0, cardName.LastIndexOf(valueToReplace)) + valueReplace + ", ";
                     }
                                     if (cardList.Count == 1)
                                     {
