@@ -264,9 +264,11 @@ function activateScrollNav() {
         $('.navbar-sticky').toggleClass('navbar-stuck', window.scrollY > 500);
     });
 }
-// The card name suggestion dialog belongs to the host page: it listens for this event
+// A card name suggestion: the API takes no name, so it is sent as a report on the card's translation
 function openCardNameSugguestion(cardId, isRush) {
-    document.dispatchEvent(new CustomEvent('card-name-suggestion', { detail: { cardId: cardId, isRush: isRush } }));
+    $.post(getBaseUrl() + 'api/General/' + (isRush ? 'SendRushCardReport/' : 'SendCardReport/') + cardId)
+        .done(function () { showNotice('Đã gửi góp ý tên lá bài!'); })
+        .fail(SomethingWentWrong);
 }
 
 // Messages: a small notice that goes away after a few seconds
