@@ -80,7 +80,7 @@ namespace ShareComponent.Shared
         {
             if (IsMetaDuelist)
                 return "$" + (value ?? "0");
-            return Math.Round((decimal)(float.Parse(value ?? "0") * UsdToVndRate));
+            return Math.Round((decimal)(float.Parse(value ?? "0", System.Globalization.CultureInfo.InvariantCulture) * UsdToVndRate));
         }
         #endregion
 
