@@ -10,13 +10,13 @@ namespace ShareComponent.Tests
 {
     public class CardDeckJobsTests : SiteContext
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        internal static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
         public CardDeckJobsTests(ApiFactory api) : base(api)
         {
         }
 
-        private static List<string> DeckLinks<TComponent>(IRenderedComponent<TComponent> cut)
+        internal static List<string> DeckLinks<TComponent>(IRenderedComponent<TComponent> cut)
             where TComponent : IComponent
         {
             return cut.FindAll("a[href^='/deck/details/']").Select(a => a.GetAttribute("href")).Distinct().ToList();

@@ -10,7 +10,7 @@ namespace ShareComponent.Tests
 {
     public class DeckRulesTests : SiteContext
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private static readonly TimeSpan Wait = CardDeckJobsTests.Wait;
 
         public DeckRulesTests(ApiFactory api) : base(api)
         {
@@ -44,10 +44,12 @@ namespace ShareComponent.Tests
             }
         }
 
-        private static List<string> DeckLinks<TComponent>(IRenderedComponent<TComponent> cut)
-            where TComponent : IComponent
+        // The library component of that name, given one parameter and the format.
+        private IRenderedComponent<DynamicComponent> RenderNamed(string component, string name, object value, string gameplay)
         {
-            return cut.FindAll("a[href^='/deck/details/']").Select(a => a.GetAttribute("href")).Distinct().ToList();
+            var type = typeof(TopDeckList).Assembly.GetType("ShareComponent.Shared." + component);
+            var parameters = new Dictionary<string, object> { [name] = value, ["gameplay"] = gameplay };
+            return Render<DynamicComponent>(p => p.Add(x => x.Type, type).Add(x => x.Parameters, parameters));
         }
 
         // The pager as a person reads it: "current / total", then the page numbers, the current one starred.
@@ -65,41 +67,32 @@ namespace ShareComponent.Tests
         }
 
         [Theory]
-        [InlineData("TopDeckList", 5, 6, "1 / 1 1*", "1 / 1 1*")]
-        [InlineData("TopDeckList", 6, 6, "1 / 1 1*", "1 / 1 1*")]
-        [InlineData("TopDeckList", 7, 6, "1 / 2 1* 2", "2 / 2 1 2*")]
-        [InlineData("TopDeckList", 36, 6, "1 / 6 1* 2 3 ...", "6 / 6 ... 4 5 6*")]
-        [InlineData("ExampleDeckForArchetypeGameplay", 11, 5, "1 / 3 1* 2 3", "3 / 3 1 2 3*")]
-        [InlineData("ExampleDeckForArchetypeGameplay", 30, 5, "1 / 6 1* 2 3 ...", "6 / 6 ... 4 5 6*")]
-        [InlineData("ExampleDeckForCharacter", 11, 5, "1 / 3 1* 2 3", "3 / 3 1 2 3*")]
-        [InlineData("ExampleDeckForSkill", 11, 5, "1 / 3 1* 2 3", "3 / 3 1 2 3*")]
-        [InlineData("ExampleDeckForGuide", 11, 5, "1 / 3 1* 2 3", "3 / 3 1 2 3*")]
-        public void Deck_lists_page_newest_first(string component, int count, int pageSize, string firstPager, string lastPager)
+        [InlineData("TopDeckList", "gameplay", "duel-links", 5, 6, "1 / 1 1*", "1 / 1 1*")]
+        [InlineData("TopDeckList", "gameplay", "duel-links", 6, 6, "1 / 1 1*", "1 / 1 1*")]
+        [InlineData("TopDeckList", "gameplay", "duel-links", 7, 6, "1 / 2 1* 2", "2 / 2 1 2*")]
+        [InlineData("TopDeckList", "gameplay", "duel-links", 36, 6, "1 / 6 1* 2 3 ...", "6 / 6 ... 4 5 6*")]
+        [InlineData("ExampleDeckForArchetypeGameplay", "archetype", "blue-eyes", 11, 5, "1 / 3 1* 2 3", "3 / 3 1 2 3*")]
+        [InlineData("ExampleDeckForArchetypeGameplay", "archetype", "blue-eyes", 30, 5, "1 / 6 1* 2 3 ...", "6 / 6 ... 4 5 6*")]
+        [InlineData("ExampleDeckForCharacter", "Character", "Yami Yugi", 11, 5, "1 / 3 1* 2 3", "3 / 3 1 2 3*")]
+        [InlineData("ExampleDeckForSkill", "Skill", "Peak Performance", 11, 5, "1 / 3 1* 2 3", "3 / 3 1 2 3*")]
+        [InlineData("ExampleDeckForGuide", "guideId", 1, 11, 5, "1 / 3 1* 2 3", "3 / 3 1 2 3*")]
+        public void Deck_lists_page_newest_first(string component, string name, object value, int count, int pageSize, string firstPager, string lastPager)
         {
             Services.AddScoped(_ => Api.CreateDefaultClient(new ManyDecks(count)));
-            var parameters = new Dictionary<string, object>
-            {
-                ["gameplay"] = "duel-links",
-                ["archetype"] = "blue-eyes",
-                ["Character"] = "Yami Yugi",
-                ["Skill"] = "Peak Performance",
-                ["guideId"] = 1
-            };
-            var type = typeof(TopDeckList).Assembly.GetType("ShareComponent.Shared." + component);
-            parameters = parameters.Where(p => type.GetProperty(p.Key)?.IsDefined(typeof(ParameterAttribute), false) == true).ToDictionary();
 
-            var cut = Render<DynamicComponent>(p => p.Add(x => x.Type, type).Add(x => x.Parameters, parameters));
+            var cut = RenderNamed(component, name, value, "duel-links");
 
-            cut.WaitForAssertion(() => Assert.Equal(Decks(count, Math.Max(1, count - pageSize + 1)), DeckLinks(cut)), Wait);
+            cut.WaitForAssertion(() => Assert.Equal(Decks(count, Math.Max(1, count - pageSize + 1)), CardDeckJobsTests.DeckLinks(cut)), Wait);
             Assert.Equal(firstPager, Pager(cut));
             var totalPages = (count + pageSize - 1) / pageSize;
             if (totalPages > 1)
             {
                 cut.FindAll("a.page-link").Last().Click();
-                cut.WaitForAssertion(() => Assert.Equal(Decks(count - (totalPages - 1) * pageSize, 1), DeckLinks(cut)), Wait);
+                cut.WaitForAssertion(() => Assert.Equal(Decks(count - (totalPages - 1) * pageSize, 1), CardDeckJobsTests.DeckLinks(cut)), Wait);
             }
             Assert.Equal(lastPager, Pager(cut));
         }
+
         // Main over 30 cards or a Rush deck: one tile per card with its count; else one tile per copy.
         [Theory]
         [InlineData(1, 1, 24, "")]
@@ -147,14 +140,14 @@ namespace ShareComponent.Tests
         [InlineData("ExampleDeckForCard", "CardName", "blue-eyes-white-dragon", "Không có dữ liệu Deck Mẫu sử dụng lá bài")]
         public void No_decks_show_the_empty_text(string component, string name, string value, string emptyText)
         {
-            var type = typeof(TopDeckList).Assembly.GetType("ShareComponent.Shared." + component);
-            var parameters = new Dictionary<string, object> { [name] = value, ["gameplay"] = "rush-duel-sevens" };
+            var cut = RenderNamed(component, name, value, "rush-duel-sevens");
 
-            var cut = Render<DynamicComponent>(p => p.Add(x => x.Type, type).Add(x => x.Parameters, parameters));
-
-            cut.WaitForAssertion(() => Assert.Contains(emptyText, cut.Markup), Wait);
-            cut.WaitForAssertion(() => Assert.DoesNotContain("skeleton", cut.Markup, StringComparison.OrdinalIgnoreCase), Wait);
-            Assert.Empty(DeckLinks(cut));
+            cut.WaitForAssertion(() =>
+            {
+                Assert.DoesNotContain("skeleton", cut.Markup, StringComparison.OrdinalIgnoreCase);
+                Assert.Contains(emptyText, cut.Markup);
+            }, Wait);
+            Assert.Empty(CardDeckJobsTests.DeckLinks(cut));
         }
     }
 }
