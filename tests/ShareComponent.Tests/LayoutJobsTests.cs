@@ -105,10 +105,11 @@ namespace ShareComponent.Tests
             {
                 menuButton.Click();
             }
+            cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll(".rz-selectbar .rz-button")), Wait);
 
             cut.FindAll(".rz-selectbar .rz-button").Single(b => b.TextContent.Trim() == pick).Click();
 
-            cut.WaitForAssertion(() => JSInterop.VerifyInvoke("refeshCurrentPage"));
+            cut.WaitForAssertion(() => JSInterop.VerifyInvoke("refeshCurrentPage"), Wait);
             if (stored == null)
             {
                 Assert.Equal(new object[] { "YGO_LANGUAGE" }, JSInterop.VerifyInvoke("localStorage.removeItem").Arguments);
@@ -311,7 +312,7 @@ namespace ShareComponent.Tests
 
             cut.FindAll("a.navbar-tool").Single(a => a.TextContent.Contains("Đăng xuất")).Click();
 
-            cut.WaitForAssertion(() => Assert.Single(cut.FindAll("a.navbar-tool[href='Account/Login']")));
+            cut.WaitForAssertion(() => Assert.Single(cut.FindAll("a.navbar-tool[href='Account/Login']")), TimeSpan.FromSeconds(10));
             Assert.Empty(cut.FindAll("a[href='/account/information']"));
         }
     }
