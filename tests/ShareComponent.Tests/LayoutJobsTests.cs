@@ -15,8 +15,6 @@ namespace ShareComponent.Tests
 
         public LayoutJobsTests(ApiFactory api) : base(api)
         {
-            // AuthorizeView needs the framework's authorization service in place of bUnit's placeholder.
-            Services.AddTransient<IAuthorizationService, DefaultAuthorizationService>();
         }
 
         private NavigationManager Navigation => Services.GetRequiredService<NavigationManager>();
@@ -300,8 +298,6 @@ namespace ShareComponent.Tests
     {
         public SignedInLayoutJobsTests(ApiFactory api) : base(api, "normal.user@mail.example", "NormalUser")
         {
-            // AuthorizeView needs the framework's authorization service in place of bUnit's placeholder.
-            Services.AddTransient<IAuthorizationService, DefaultAuthorizationService>();
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using InterfaceService.Services;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
@@ -27,6 +28,8 @@ namespace ShareComponent.Tests
             var settings = new Dictionary<string, string> { ["SignIn:Email"] = email, ["SignIn:Roles"] = roles };
             Services.AddSignInStandIn(new ConfigurationBuilder().AddInMemoryCollection(settings).Build());
             Services.AddAuthorizationCore();
+            // AuthorizeView needs the framework's authorization service in place of bUnit's placeholder.
+            Services.AddTransient<IAuthorizationService, DefaultAuthorizationService>();
             Services.AddCascadingAuthenticationState();
             Services.AddRadzenComponents();
             this.AddBunitPersistentComponentState();

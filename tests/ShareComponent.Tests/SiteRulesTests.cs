@@ -14,8 +14,6 @@ namespace ShareComponent.Tests
     {
         public SiteRulesTests(ApiFactory api) : base(api)
         {
-            // AuthorizeView needs the framework's authorization service in place of bUnit's placeholder.
-            Services.AddTransient<IAuthorizationService, DefaultAuthorizationService>();
         }
 
         [Theory]
