@@ -1,5 +1,4 @@
 using AngleSharp.Dom;
-using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using ShareComponent.Shared;

@@ -1,5 +1,4 @@
 using InterfaceService.Services;
-using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using ShareComponent.Shared;
