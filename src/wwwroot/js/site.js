@@ -11,8 +11,9 @@ function getBaseUrl() {
 function getLoading() {
     return $('#hidden-loading').html();
 }
+// The slug rule of NameUltilities.FixName: white space to '-', only letters, digits and '-' kept, no "--".
 function fixCardName(text) {
-    return (text || '').trim().toLowerCase().replace(/ /g, '-');
+    return (text || '').trim().toLowerCase().replace(/\s+/g, '-').replace(/[^\p{L}\p{M}\p{N}-]/gu, '').replace(/-+/g, '-');
 }
 function searchCard(text) {
     clearTimeout(delayTimer);
