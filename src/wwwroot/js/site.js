@@ -350,6 +350,19 @@ function initBoard(deckId, comboJson, tries) {
                 });
                 renderBoard();
             });
+    } else {
+        // a saved combo shown without its deck: the cards it names
+        new Set([].concat(...Object.values(board.zones), board.hand, board.log.map(function (move) { return move.cardId; })))
+            .forEach(function (cardId) {
+                fetch(getBaseUrl() + 'api/Card/GetSingleCardByCardId/' + cardId)
+                    .then(function (response) { return response.json(); })
+                    .then(function (card) {
+                        if (card) {
+                            board.cards[card.cardId] = card;
+                            renderBoard();
+                        }
+                    });
+            });
     }
 }
 
