@@ -16,11 +16,6 @@ namespace ShareComponent.Tests
             return main == null ? 0 : int.Parse(main[11..^1]);
         }
 
-        private static List<string> PoolNames(IRenderedComponent<DeckBuilder> cut)
-        {
-            return cut.FindAll("div.col-sm-2.col-3.text-center img").Select(i => i.GetAttribute("alt")).ToList();
-        }
-
         // Every card of the pool clicked four times: the format's sizes and the three copies a card stop the deck.
         [Theory]
         [InlineData("duel-links", false, "Main Deck (30)", "Extra Deck (8)")]

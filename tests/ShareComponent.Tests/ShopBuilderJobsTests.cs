@@ -67,12 +67,20 @@ namespace ShareComponent.Tests
             return Ask(s => s.GetRequiredService<IUserService>().GetSingleUserByEmail(email));
         }
 
-        // The deck builder's pool tile of a card, a button by its text, the deck counts it shows.
-        protected static AngleSharp.Dom.IElement PoolCard(IRenderedComponent<DeckBuilder> cut, string name)
+        // The deck builder's pool: its tiles, the names of its cards, the tile of a card.
+        private const string PoolTile = "div.col-sm-2.col-3.text-center";
+
+        protected static List<string> PoolNames(IRenderedComponent<DeckBuilder> cut)
         {
-            return cut.Find($"div.col-sm-2.col-3.text-center:has(img[alt='{name}'])");
+            return cut.FindAll(PoolTile + " img").Select(i => i.GetAttribute("alt")).ToList();
         }
 
+        protected static AngleSharp.Dom.IElement PoolCard(IRenderedComponent<DeckBuilder> cut, string name)
+        {
+            return cut.Find($"{PoolTile}:has(img[alt='{name}'])");
+        }
+
+        // A button by its text, the deck counts the builder shows.
         protected static AngleSharp.Dom.IElement Button<TComponent>(IRenderedComponent<TComponent> cut, string text)
             where TComponent : Microsoft.AspNetCore.Components.IComponent
         {
@@ -87,7 +95,7 @@ namespace ShareComponent.Tests
         protected IRenderedComponent<DeckBuilder> RenderBuilder(Action<ComponentParameterCollectionBuilder<DeckBuilder>> parameters)
         {
             var cut = Render(parameters);
-            cut.WaitForAssertion(() => Assert.Equal((17, 0), (cut.FindAll("div.col-sm-2.col-3.text-center").Count, cut.FindAll(".spinner-border").Count)), Wait);
+            cut.WaitForAssertion(() => Assert.Equal((17, 0), (PoolNames(cut).Count, cut.FindAll(".spinner-border").Count)), Wait);
             Settle(cut);
             return cut;
         }
@@ -208,7 +216,7 @@ namespace ShareComponent.Tests
             var cut = RenderBuilder(p => p.Add(x => x.IsShop, true));
 
             Assert.NotNull(cut.Find("a[href='/shop/deckbuilder']"));
-            foreach (var name in cut.FindAll("div.col-sm-2.col-3.text-center img").Select(i => i.GetAttribute("alt")).ToList())
+            foreach (var name in PoolNames(cut))
             {
                 for (var i = 0; i < 3; i++)
                 {
