@@ -1,6 +1,5 @@
 using System.Text.Json;
 using InterfaceService.Services;
-using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 using ShareComponent.Shared;
 using ShopService.Services;
@@ -33,8 +32,6 @@ namespace ShareComponent.Tests
         protected ShopContext(ApiFactory api, string email = null) : base(api, email)
         {
             Services.AddScoped<ILocalStorage, MemoryStorage>();
-            // the framework's authorization over the sign-in stand-in's user, in place of bUnit's placeholder
-            Services.AddSingleton<IAuthorizationService, DefaultAuthorizationService>();
         }
 
         protected T Ask<T>(Func<IServiceProvider, Task<T>> call)
