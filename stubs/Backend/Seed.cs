@@ -2,6 +2,7 @@
 // Where a library model fits a row it is used as it is (Card, Deck, Combo, Cart, ...);
 // the other rows name the rows they belong to by id, or a format by its slug.
 using YGOVN2.Shared;
+using YGOVN2.Shared.gRPCService;
 
 namespace Backend
 {
@@ -32,16 +33,9 @@ namespace Backend
         public List<Cart> Carts { get; set; } = new();
     }
 
-    public class Format
+    // A format: the library's gameplay model, and whether the formats menu shows it.
+    public class Format : GameplayTypeV2
     {
-        public int Id { get; set; }
-        public string Name { get; set; }
-        public string Slug { get; set; }
-        public string Image { get; set; }
-        public int MainDeck { get; set; }
-        public int ExtraDeck { get; set; }
-        public int SideDeck { get; set; }
-        public int MinDeck { get; set; }
         public bool Show { get; set; }
     }
 

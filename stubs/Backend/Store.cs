@@ -127,20 +127,7 @@ namespace Backend
         private static IEnumerable<Deck> NewestFirst(IEnumerable<Deck> list) =>
             list.OrderByDescending(d => d.Created).ThenByDescending(d => d.Id);
 
-        private static GameplayType V1(Format format) =>
-            format == null ? null : new GameplayType { Name = format.Name, Slug = format.Slug };
-
-        private static GameplayTypeV2 V2(Format format) => format == null ? null : new GameplayTypeV2
-        {
-            Id = format.Id,
-            Name = format.Name,
-            Slug = format.Slug,
-            Image = format.Image,
-            MainDeck = format.MainDeck,
-            ExtraDeck = format.ExtraDeck,
-            SideDeck = format.SideDeck,
-            MinDeck = format.MinDeck
-        };
+        private static GameplayType V1(Format format) => format?.ConvertToV1();
 
         private static CustomUser UserView(UserRow user) => user == null ? null : new CustomUser
         {
@@ -618,9 +605,9 @@ namespace Backend
 
         #region Gameplay
 
-        public List<GameplayTypeV2> GetShowGamePlay() => formats.Where(f => f.Show).Select(V2).ToList();
+        public List<GameplayTypeV2> GetShowGamePlay() => formats.Where(f => f.Show).ToList<GameplayTypeV2>();
 
-        public GameplayTypeV2 GetSingleGameplay(string slug) => V2(FindFormat(slug));
+        public GameplayTypeV2 GetSingleGameplay(string slug) => FindFormat(slug);
 
         #endregion
 
