@@ -66,16 +66,10 @@ namespace Backend
         public List<int> CardIds { get; set; } = new();
     }
 
-    public class UserRow
+    // A user: the library's user model, and the role the seed gives them.
+    public class UserRow : CustomUser
     {
-        public string Id { get; set; }
-        public string Email { get; set; }
-        public string ShowName { get; set; }
-        public string NickName { get; set; }
-        public string FullName { get; set; }
-        public string Image { get; set; }
         public string Role { get; set; }
-        public int DeckCount { get; set; }
     }
 
     public class LeaderBoardRow

@@ -129,17 +129,6 @@ namespace Backend
 
         private static GameplayType V1(Format format) => format?.ConvertToV1();
 
-        private static CustomUser UserView(UserRow user) => user == null ? null : new CustomUser
-        {
-            Id = user.Id,
-            Email = user.Email,
-            ShowName = user.ShowName,
-            NickName = user.NickName,
-            FullName = user.FullName,
-            Image = user.Image,
-            DeckCount = user.DeckCount
-        };
-
         private CharacterSkill SkillView(SkillRow skill) => skill == null ? null : new CharacterSkill
         {
             Id = skill.Id,
@@ -158,7 +147,7 @@ namespace Backend
             IsNotEditable = deck.IsNotEditable,
             IsNotDeletable = deck.IsNotDeletable,
             CustomUserId = deck.CustomUserId,
-            CustomUser = UserView(UserById(deck.CustomUserId)),
+            CustomUser = UserById(deck.CustomUserId),
             DeckArchetypeId = deck.DeckArchetypeId,
             DeckArchetype = ArchetypeById(deck.DeckArchetypeId),
             CharacterSkillId = deck.CharacterSkillId,
@@ -190,7 +179,7 @@ namespace Backend
             Updated = guide.Updated,
             GameplayType = V1(FindFormat(guide.Gameplay)),
             DeckArchetype = ArchetypeById(guide.ArchetypeId),
-            CustomUser = UserView(UserById(guide.UserId)),
+            CustomUser = UserById(guide.UserId),
             ViewCount = guide.ViewCount
         };
 
@@ -209,7 +198,7 @@ namespace Backend
             Image = post.Image,
             Title = post.Title,
             Abstract = post.Abstract,
-            CustomUser = UserView(UserById(post.UserId)),
+            CustomUser = UserById(post.UserId),
             CreateDate = post.CreateDate,
             BlogCategory = blogCategories.Find(c => Same(c.Slug, post.Category)),
             PostComments = Enumerable.Range(0, post.Comments).Select(_ => new PostComment()).ToList(),
@@ -833,7 +822,7 @@ namespace Backend
 
         #region User
 
-        public CustomUser GetSingleUserByEmail(string email) => UserView(users.Find(u => SameId(u.Email, email)));
+        public CustomUser GetSingleUserByEmail(string email) => users.Find(u => SameId(u.Email, email));
 
         public CustomUserProfile GetUserProfile(Guid userId)
         {
