@@ -50,7 +50,7 @@ card.MapGet("GetSearchRushCard/{name}", (string name) => store.GetSearchRushCard
 card.MapGet("GetSingleCardByCardId/{cardId:int}", (int cardId) => store.GetSingleCardByCardId(cardId));
 card.MapGet("GetSingleRushCardByCardId/{cardId:int}", (int cardId) => store.GetSingleRushCardByCardId(cardId));
 card.MapGet("GetSearchCardComponent/{slug?}", (string slug) => SearchFragments.Cards(app.Services, store.GetSearchCard(slug)));
-card.MapGet("GetSearchRushCardComponent/{slug?}", (string slug) => SearchFragments.Cards(app.Services, store.GetSearchRushCard(slug)));
+card.MapGet("GetSearchRushCardComponent/{slug?}", (string slug) => SearchFragments.RushCards(store.GetSearchRushCard(slug)));
 
 var cardSuggestion = app.MapGroup("api/CardSuggestion");
 cardSuggestion.MapGet("SearchCardSuggestion/{filter}", (string filter) => store.SearchCardSuggestion(filter));

@@ -1,6 +1,6 @@
 // Stand-in for the site's API server: the HTML fragments the site script's quick search puts in the search modal.
-// Cards, boxes and guides are the library's own fragments rendered on the server; skills and characters,
-// which have no fragment in the library, are a plain list of links.
+// Cards, boxes and guides are the library's own fragments rendered on the server; Rush cards, skills and
+// characters, which have no fragment in the library, are a plain list of links.
 using System.Net;
 using System.Text;
 using InterfaceService.Services;
@@ -25,6 +25,9 @@ namespace Backend
                 [nameof(SearchGuideComponent.Guides)] = guides,
                 [nameof(SearchGuideComponent.IsMetaDuelist)] = isMetaDuelist
             });
+
+        public static IResult RushCards(List<Card> cards) =>
+            Links(cards.Select(c => (c.Name, $"/rush-duel/card/{NameUltilities.FixName(c.Name)}")));
 
         public static IResult Skills(List<SkillRow> skills) =>
             Links(skills.Select(s => (s.Name, $"/gameplay/{s.Gameplay}/skills/{NameUltilities.FixName(s.Name)}")));

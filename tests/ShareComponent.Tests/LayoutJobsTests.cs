@@ -172,6 +172,12 @@ namespace ShareComponent.Tests
 
             Assert.Contains("href=\"/card/ash-blossom-joyous-spring\"", html);
             Assert.DoesNotContain("href=\"/card/called-by-the-grave\"", html);
+
+            // The Rush tab links its cards to the Rush card pages.
+            var rush = await Api.CreateClient().GetStringAsync("api/Card/GetSearchRushCardComponent/sevens-road");
+
+            Assert.Contains("href=\"/rush-duel/card/sevens-road-magician\"", rush);
+            Assert.Contains("href=\"/rush-duel/card/sevens-road-witch\"", rush);
         }
 
         [Theory]

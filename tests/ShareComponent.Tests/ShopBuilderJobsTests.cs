@@ -129,6 +129,18 @@ namespace ShareComponent.Tests
         }
 
         [Fact]
+        public void A_copy_added_with_plus_reprices_the_printed_deck()
+        {
+            var cut = RenderBuilder(p => p.Add(x => x.IsShop, true));
+            PoolCard(cut, PoolNames(cut)[0]).Click();
+            Assert.Equal("Giá: 3.000", cut.FindAll("h4")[1].TextContent);
+
+            Button(cut, "+").Click();
+
+            Assert.Equal("Giá: 6.000", cut.FindAll("h4")[1].TextContent);
+        }
+
+        [Fact]
         public void A_decks_packs_and_an_archetypes_packs_link_to_the_boxes()
         {
             UseEnglish();

@@ -153,6 +153,7 @@ namespace ShareComponent.Shared
                     {
                         PrintSettingId = currentCart.PrintSetting;
                     }
+                    CalculatePrice();
                     isLoading = false;
                     StateHasChanged();
                 }
@@ -477,6 +478,10 @@ namespace ShareComponent.Shared
                 }
             }
             CurrentCardList = CurrentCardList.SortCards();
+            if (IsShop)
+            {
+                CalculatePrice();
+            }
             StateHasChanged();
         }
         private void AddSideCardFromCurrentDeck(Card card)
@@ -488,6 +493,10 @@ namespace ShareComponent.Shared
                     SideDeckCardList.Add(card);
                 }
                 SideDeckCardList = SideDeckCardList.SortCards();
+            }
+            if (IsShop)
+            {
+                CalculatePrice();
             }
             StateHasChanged();
         }
