@@ -153,7 +153,10 @@ namespace ShareComponent.Shared
                     {
                         PrintSettingId = currentCart.PrintSetting;
                     }
-                    CalculatePrice();
+                    if (IsShop)
+                    {
+                        CalculatePrice();
+                    }
                     isLoading = false;
                     StateHasChanged();
                 }
