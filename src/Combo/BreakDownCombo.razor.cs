@@ -25,6 +25,7 @@ namespace ShareComponent.Shared
 
         protected override async Task OnParametersSetAsync()
         {
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
             if (!ApplicationState.TryTakeFromJson(ItemListKey, out List<YGOVN2.Shared.Combo> _itemList)
                 || !ApplicationState.TryTakeFromJson(ComboKey, out YGOVN2.Shared.Combo _combo))

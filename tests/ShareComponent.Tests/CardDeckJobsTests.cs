@@ -107,6 +107,34 @@ namespace ShareComponent.Tests
             Assert.EndsWith("limited-2.svg", deckTile.Find("img[src*='Limit/']").GetAttribute("src"));
         }
 
+        // A tile placed without a format; a list's tile handed another card shows that card's badges.
+        [Fact]
+        public void A_card_tile_needs_no_format_and_follows_the_card_it_is_handed()
+        {
+            var card = new Card { CardId = 14558127, Name = "Ash Blossom & Joyous Spring", Type = "Tuner Monster", BanDuelLink = "1" };
+            var tile = Render<CardAPIView>(p => p.Add(x => x.CardId, 89631139));
+            var skillTile = Render<CardViewSkill>(p => p.Add(x => x.Card, card));
+            var listTile = Render<CardView>(p => p.Add(x => x.Card, card).Add(x => x.GameplayRarity, "duel-links"));
+
+            tile.WaitForAssertion(() => Assert.Equal("/card/blue-eyes-white-dragon", tile.Find("a[href]").GetAttribute("href")), Wait);
+            Assert.Equal("/card/ash-blossom-joyous-spring", skillTile.Find("a[href]").GetAttribute("href"));
+            Assert.NotNull(listTile.Find("img[src*='Limit/']"));
+            listTile.Render(p => p.Add(x => x.Card, new Card { CardId = 89631139, Name = "Blue-Eyes White Dragon", Type = "Normal Monster" }));
+            Assert.Empty(listTile.FindAll("img[src*='Limit/']"));
+        }
+
+        // The desktop row of a deck whose archetype is not set.
+        [Fact]
+        public void A_deck_without_archetype_is_shown()
+        {
+            var deck = DeckById(1);
+            deck.DeckArchetype = null;
+
+            var cut = Render<DeckView>(p => p.Add(x => x.Deck, deck));
+
+            cut.WaitForAssertion(() => Assert.Contains("Kaiba Fan", cut.Markup), Wait);
+        }
+
         [Fact]
         public void A_translation_report_is_sent_and_a_name_suggestion_names_the_card()
         {
@@ -203,6 +231,19 @@ namespace ShareComponent.Tests
 
             cut.WaitForAssertion(() => Assert.Equal("Sample Deck #1", cut.Find("h4 a[href='/deck/details/1']").TextContent), Wait);
             cut.WaitForAssertion(() => Assert.Contains("Main: 20 Extra: 2 Side: 2", cut.Markup), Wait);
+        }
+
+        // A sample deck taken back from the state its page kept still offers the quick view of its cards.
+        [Fact]
+        public void A_restored_sample_deck_keeps_the_quick_view_of_its_cards()
+        {
+            var shown = Render<ExampleDeckView>(p => p.Add(x => x.DeckId, 1).Add(x => x.Deck, DeckById(1)));
+            shown.WaitForAssertion(() => Assert.NotEmpty(shown.FindAll("[id^='quick-view-card-']")), Wait);
+            State.TriggerOnPersisting();
+
+            var restored = Render<ExampleDeckView>(p => p.Add(x => x.DeckId, 1));
+
+            Assert.Equal(shown.FindAll("[id^='quick-view-card-']").Count, restored.FindAll("[id^='quick-view-card-']").Count);
         }
 
         [Fact]

@@ -153,6 +153,9 @@ namespace ShareComponent.Tests
             archetype.WaitForAssertion(() => Assert.NotEmpty(archetype.FindAll("a[href*='/box/']")), Wait);
             Assert.Equal("/gameplay/duel-links/box/magicians-awakening", archetype.Find("a[href*='/box/']").GetAttribute("href"));
             Assert.Equal("Has 2 UR & 2 SR from this deck-type", archetype.FindAll("a[href*='/box/'] h6")[1].TextContent);
+
+            deck.Render(p => p.Add(x => x.DeckId, 4));
+            deck.WaitForAssertion(() => Assert.Equal("/gameplay/duel-links/box/magicians-awakening", deck.Find("a[href*='/box/']").GetAttribute("href")), Wait);
         }
 
         [Fact]
@@ -167,6 +170,17 @@ namespace ShareComponent.Tests
             var board = JsonDocument.Parse((string)JSInterop.Invocations["initBoard"][0].Arguments[1]).RootElement;
             Assert.Equal(4, board.GetProperty("log").GetArrayLength());
             Assert.Equal(89631139, board.GetProperty("log")[0].GetProperty("cardId").GetInt32());
+        }
+
+        // Opening the edit page of a combo that does not exist leads to the not-found page.
+        [Fact]
+        public void An_unknown_combo_leads_to_not_found()
+        {
+            var cut = Render<ShareComponent.Shared.Combo>(p => p.Add(x => x.ComboId, 999).Add(x => x.IsEdit, true));
+
+            var navigation = Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>();
+            cut.WaitForAssertion(() => Assert.EndsWith("/404", navigation.Uri), Wait);
+            Assert.Empty(cut.FindAll("input.form-control"));
         }
     }
 
@@ -246,6 +260,22 @@ namespace ShareComponent.Tests
             Assert.Equal(51, deck.CardIDList.Count);
             Assert.Contains(cart.ItemId, UserCart(Email).Select(c => c.ItemId));
         }
+
+        [Fact]
+        public void Removing_the_shown_deck_shares_the_next_ones_link()
+        {
+            Services.GetRequiredService<IDeckService>().SetLocalDeck("duel-links", new List<Deck> { DeckById(1), DeckById(2) }).GetAwaiter().GetResult();
+            var cut = Render<DeckBuilder>(p => p.Add(x => x.Gameplay, "duel-links"));
+            cut.WaitForAssertion(() => Button(cut, "Chia sẽ Link Deck"), Wait);
+            Settle(cut);
+
+            Button(cut, "Xoá Deck này").Click();
+            cut.WaitForAssertion(() => Assert.Single(Ask(s => s.GetRequiredService<IDeckService>().GetLocalDeck("duel-links"))), Wait);
+            Settle(cut);
+            Button(cut, "Chia sẽ Link Deck").Click();
+
+            Assert.Equal("http://localhost/deck/details/2", JSInterop.VerifyInvoke("navigator.clipboard.writeText").Arguments[0]);
+        }
     }
 
     // The owner's row of one of their decks.
@@ -273,6 +303,26 @@ namespace ShareComponent.Tests
             Assert.True(SpinWait.SpinUntil(() => JSInterop.Invocations["UserDeleteDeck"].Any(), Wait));
             Assert.Null(DeckById(1));
             Assert.Equal(2, User(Email).DeckCount);
+        }
+
+        [Fact]
+        public void A_row_handed_another_deck_shows_that_deck()
+        {
+            var cut = Render<DeckViewAccount>(p => p.Add(x => x.Deck, DeckById(4)).Add(x => x.User, User(Email)));
+            cut.WaitForAssertion(() => Assert.Contains("Dark Magician Girl", cut.Markup), Wait);
+
+            cut.Render(p => p.Add(x => x.Deck, DeckById(3)).Add(x => x.User, User(Email)));
+
+            cut.WaitForAssertion(() => Assert.Contains("Mod Yugi", cut.Markup), Wait);
+            Assert.DoesNotContain("Dark Magician Girl", cut.Markup);
+        }
+
+        [Fact]
+        public void The_owner_of_a_combo_may_edit_it_from_its_page()
+        {
+            var cut = Render<ShareComponent.Shared.Combo>(p => p.Add(x => x.ComboId, 1).Add(x => x.IsDetailsPage, true));
+
+            cut.WaitForAssertion(() => Assert.NotNull(cut.Find("a[href='/combo/edit/1']")), Wait);
         }
     }
 }

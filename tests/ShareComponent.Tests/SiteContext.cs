@@ -1,3 +1,4 @@
+using Bunit.TestDoubles;
 using InterfaceService.Services;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -19,6 +20,7 @@ namespace ShareComponent.Tests
     public abstract class SiteContext : BunitContext, IClassFixture<ApiFactory>
     {
         protected readonly ApiFactory Api;
+        protected readonly BunitPersistentComponentState State;
 
         protected SiteContext(ApiFactory api, string email = null, string roles = null)
         {
@@ -32,7 +34,7 @@ namespace ShareComponent.Tests
             Services.AddTransient<IAuthorizationService, DefaultAuthorizationService>();
             Services.AddCascadingAuthenticationState();
             Services.AddRadzenComponents();
-            this.AddBunitPersistentComponentState();
+            State = this.AddBunitPersistentComponentState();
             JSInterop.Mode = JSRuntimeMode.Loose;
         }
 

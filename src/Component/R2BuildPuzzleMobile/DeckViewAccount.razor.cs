@@ -707,8 +707,11 @@ namespace ShareComponent.Shared
             IsDownloading = false;
         }
 
-        protected override async Task OnInitializedAsync()
+        private Deck loadedDeck;
+        protected override async Task OnParametersSetAsync()
         {
+            if (loadedDeck == Deck) return;
+            loadedDeck = Deck;
             await GetData();
         }
 

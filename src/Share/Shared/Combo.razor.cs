@@ -80,6 +80,7 @@ namespace ShareComponent.Shared
         protected async override Task OnParametersSetAsync()
         {
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
             if (ApplicationState.TryTakeFromJson<YGOVN2.Shared.Combo>(ComboKey, out var restored) && ApplicationState.TryTakeFromJson<YGOVN2.Shared.CustomUser>(ComboUserKey, out var user))
             {
@@ -107,17 +108,14 @@ namespace ShareComponent.Shared
             }
             ShowSEO();
             //Check permision
-            if (IsEdit)
+            (bool @isAuthenticated, string email) = await AuthenticationStateProvider.GetAuthenticationStateAsync();
+            if (@isAuthenticated)
             {
-                (bool @isAuthenticated, string email) = await AuthenticationStateProvider.GetAuthenticationStateAsync();
-                if (@isAuthenticated)
-                {
-                    User = await userService.GetSingleUserByEmail(email);
-                }
-                else
-                {
-                    NavigationManager.NavigateTo("/404", false);
-                }
+                User = await userService.GetSingleUserByEmail(email);
+            }
+            else if (IsEdit)
+            {
+                NavigationManager.NavigateTo("/404", false);
             }
         }
         void IDisposable.Dispose()
@@ -188,7 +186,7 @@ namespace ShareComponent.Shared
                 builder.AddComponentParameter(6, "Keywords", Keywords);
                 builder.CloseComponent();
             }
-            if (CurrentItem != null && CurrentItem.Id != 0 || IsEdit)
+            if (CurrentItem != null && (CurrentItem.Id != 0 || IsEdit))
             {
                 builder.OpenElement(7, "div");
                 builder.AddAttribute(8, "class", "row");
@@ -270,7 +268,7 @@ namespace ShareComponent.Shared
                             builder.AddContent(58, (object)CurrentItem.DeckId);
                             builder.CloseElement();
                         }
-                        if (CurrentItem.CustomUserId == User.Id)
+                        if (CurrentItem.CustomUserId == User?.Id)
                         {
                             builder.OpenElement(59, "a");
                             builder.AddAttribute(60, "class", "btn btn-secondary");

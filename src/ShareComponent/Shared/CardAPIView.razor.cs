@@ -33,7 +33,7 @@ namespace ShareComponent.Shared
         {
             await GetData();
 
-            IsMasterDuel = GameplayRarity.Equals("master-duel", StringComparison.OrdinalIgnoreCase);
+            IsMasterDuel = string.Equals(GameplayRarity, "master-duel", StringComparison.OrdinalIgnoreCase);
 
             IsDuelLinks = GameplayRarity.isDuelLinks();
 
@@ -90,7 +90,7 @@ namespace ShareComponent.Shared
             //Card
             if (CardId != 0)
             {
-                if (GameplayRarity.Contains("rush-duel"))
+                if (GameplayRarity.isRushDuel())
                 {
                     Card = await _cardService.GetSingleRushCardByCardId(CardId);
                 }

@@ -30,7 +30,7 @@ namespace ShareComponent.Shared
         public string BanUrl { get; set; }
         public string CardImage { get; set; }
         public string display;
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
             HasRarity = !string.IsNullOrEmpty(GameplayRarity);
             IsMasterDuel = string.Equals(GameplayRarity, "master-duel", StringComparison.OrdinalIgnoreCase);

@@ -32,7 +32,7 @@ namespace ShareComponent.Shared
         IImageService _imageService { get; set; }
         [Parameter]
         public string TextAligh { get; set; } = "left:33%";
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
             IsMasterDuel = string.Equals(GameplayRarity, "master-duel", StringComparison.OrdinalIgnoreCase);
             IsDuelLinks = CardExtension.isDuelLinks(GameplayRarity);

@@ -23,9 +23,9 @@ namespace ShareComponent.Shared
         public string CardImage;
         public string BanUrl;
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
-            IsMasterDuel = GameplayRarity.Equals("master-duel", StringComparison.OrdinalIgnoreCase);
+            IsMasterDuel = string.Equals(GameplayRarity, "master-duel", StringComparison.OrdinalIgnoreCase);
             IsDuelLinks = GameplayRarity.isDuelLinks();
             HasRarity = !string.IsNullOrEmpty(GameplayRarity);
             HasBanlist = !string.IsNullOrEmpty(Card.BanList) || !string.IsNullOrEmpty(Card.BanDuelLink) || !string.IsNullOrEmpty(Card.BanMasterDuel);

@@ -83,6 +83,7 @@ namespace ShareComponent.Shared
         }
         protected override async Task OnParametersSetAsync()
         {
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
 
             if (!ApplicationState.TryTakeFromJson<List<YGOVN2.Shared.Combo>>(ItemListKey, out var ItemListLocal) || !ApplicationState.TryTakeFromJson<YGOVN2.Shared.Combo>(ComboKey, out var ComboLocal))

@@ -465,7 +465,7 @@ public class DeckView : ComponentBase
         builder.OpenElement(211, "img");
         builder.AddAttribute(212, "class", "img-fluid");
         builder.AddAttribute(213, "style", "width:100%;border-radius:8px;");
-        builder.AddAttribute(214, "src", ImageExtension.GetCDNLink(Archetype.Image));
+        builder.AddAttribute(214, "src", Archetype == null ? null : ImageExtension.GetCDNLink(Archetype.Image));
         builder.CloseElement();
         builder.CloseElement();
         if (HasSkill)

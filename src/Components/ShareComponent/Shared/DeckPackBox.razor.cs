@@ -157,10 +157,11 @@ namespace ShareComponent.Shared
                 builder.CloseElement();
             }
         }
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
 
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
 
             if (ApplicationState.TryTakeFromJson<List<DeckPackBoxModel>>($"DeckPackBox-{DeckId}", out var itemCache))

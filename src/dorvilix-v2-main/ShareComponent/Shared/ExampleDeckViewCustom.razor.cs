@@ -159,6 +159,7 @@ namespace ShareComponent.Shared
                             }
                         }
                     }
+                    SideDeckCardList = SideDeckCardList.SortCards();
                 }
                 var mainCardIdList = mainDeckCardList.Select(e => e.CardId).ToList();
                 var extraCardIdList = ExtraDeckCardList.Select(e => e.CardId).ToList();

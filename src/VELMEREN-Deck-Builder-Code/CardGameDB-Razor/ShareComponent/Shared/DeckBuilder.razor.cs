@@ -37,6 +37,7 @@ namespace ShareComponent.Shared
         public Deck currentDeck = new Deck();
         [Parameter] public bool IsShop { get; set; }
         public List<Card> AllCardList = new List<Card>();
+        private string AllCardListGameplay;
         public List<Card> CurrentCardList = new List<Card>();
         public List<Card> SideDeckCardList = new List<Card>();
         public List<GameplayType> GameplayList = new List<GameplayType>();
@@ -234,8 +235,9 @@ namespace ShareComponent.Shared
                 }
 
             }
-            if (AllCardList.Count == 0)
+            if (AllCardList.Count == 0 || AllCardListGameplay != CurrentGameplay.Slug)
             {
+                AllCardListGameplay = CurrentGameplay.Slug;
                 if (CardExtension.isRushDuel(CurrentGameplay.Slug))
                 {
                     var allCards = await _cardService.GetNumberOfRushCard(50);
@@ -265,6 +267,7 @@ namespace ShareComponent.Shared
                 currentDeck = await _deckService.GetDeckById(currentDeck.Id);
                 var name = LocalDecks.Find(c => c.Id == currentDeck.Id).Name; ;
                 currentDeck.Name = name;
+                Url = $@"{YGOVN2.Shared.StringExtension.GetBaseUrl(NavigationManager.Uri)}deck/details/{currentDeck.Id}";
                 var cards = await _cardService.GetListCardByDeckId(currentDeck.Id);
                 CurrentCardList = cards.Where(c => currentDeck.CardIDList.Exists(d => d == c.CardId)).ToList();
                 foreach (var item in CurrentCardList.ToList())

@@ -87,11 +87,14 @@ namespace ShareComponent.Shared
             if (ApplicationState.TryTakeFromJson<Deck>(
                          $"{nameof(ExampleDeckView)}-{DeckId}", out var restoredData) &
                         ApplicationState.TryTakeFromJson<DeckCardModel>(
-                         $"{nameof(DeckCard)}-{DeckId}", out var restoredData2))
+                         $"{nameof(DeckCard)}-{DeckId}", out var restoredData2) &
+                        ApplicationState.TryTakeFromJson<List<Card>>(
+                         $"{nameof(DistinctCard)}-{DeckId}", out var restoredData3))
             {
                 IsLoadding = false;
                 Deck = restoredData;
                 DeckCard = restoredData2;
+                DistinctCard = restoredData3;
                 return;
             }
 
@@ -103,6 +106,8 @@ namespace ShareComponent.Shared
             ApplicationState.PersistAsJson($"{nameof(ExampleDeckView)}-{DeckId}", Deck);
 
             ApplicationState.PersistAsJson($"{nameof(DeckCard)}-{DeckId}", DeckCard);
+
+            ApplicationState.PersistAsJson($"{nameof(DistinctCard)}-{DeckId}", DistinctCard);
 
             return Task.CompletedTask;
         }
