@@ -79,7 +79,7 @@ namespace ShareComponent.Shared
                 }
                 CurrentPage = 1;
             }
-            catch { }
+            catch { await JSRuntime.InvokeVoidAsync("SomethingWentWrong"); }
             IsLoading = false;
             StateHasChanged();
         }

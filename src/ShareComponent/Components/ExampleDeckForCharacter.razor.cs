@@ -130,7 +130,7 @@ namespace ShareComponent.Shared
                     builder.AddContent(58, TotalPage);
                     builder.CloseElement();
                     builder.CloseElement();
-                    if ((CurrentPage - 2) > 1)
+                    if (TotalPage >= 6 && (CurrentPage - 2) > 1)
                     {
                         builder.AddMarkupContent(59, "<li class=\"page-item d-none d-sm-block\"><a class=\"page-link\">...</a></li>");
                     }
@@ -190,7 +190,7 @@ namespace ShareComponent.Shared
                             }
                         }
                     }
-                    if ((CurrentPage + 2) < TotalPage)
+                    if (TotalPage >= 6 && (CurrentPage + 2) < TotalPage)
                     {
                         builder.AddMarkupContent(86, "<li class=\"page-item d-none d-sm-block\"><a class=\"page-link\">...</a></li>");
                     }
@@ -300,6 +300,7 @@ namespace ShareComponent.Shared
             }
             catch
             {
+                await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
             }
             IsLoading = false;
         }

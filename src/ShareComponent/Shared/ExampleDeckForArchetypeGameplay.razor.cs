@@ -92,7 +92,7 @@ namespace ShareComponent.Shared
             }
             catch
             {
-
+                await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
             }
             IsMobile = NavigationManager.BaseUri.IsNotMobile() == false;
             IsLoading = false;

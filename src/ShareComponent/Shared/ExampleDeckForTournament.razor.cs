@@ -46,6 +46,7 @@ namespace ShareComponent.Shared
         protected override async Task OnParametersSetAsync()
         {
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
             if (ApplicationState.TryTakeFromJson<List<Deck>>(Key, out var restored))
             {
@@ -107,7 +108,7 @@ namespace ShareComponent.Shared
                 CurrentPage = 1;
             } catch
             {
-
+                await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
             }
             
             IsLoading = false;

@@ -82,7 +82,7 @@ namespace ShareComponent.Shared
             }
             catch
             {
-
+                await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
             }
             IsMobile = !NavigationManager.BaseUri.IsNotMobile();
             IsLoading = false;

@@ -140,7 +140,7 @@ namespace ShareComponent.Shared
             builder.AddContent(73, TotalPage);
             builder.CloseElement();
             builder.CloseElement();
-            if (CurrentPage - 2 > 1)
+            if (TotalPage >= 6 && CurrentPage - 2 > 1)
             {
                 builder.AddMarkupContent(74, Ellipsis);
             }
@@ -156,7 +156,7 @@ namespace ShareComponent.Shared
                     RenderNumberLink(builder, 82, page);
                 }
             }
-            if (CurrentPage + 2 < TotalPage)
+            if (TotalPage >= 6 && CurrentPage + 2 < TotalPage)
             {
                 builder.AddMarkupContent(101, Ellipsis);
             }
@@ -290,7 +290,7 @@ namespace ShareComponent.Shared
             }
             catch
             {
-
+                await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
             }
 
             IsLoading = false;

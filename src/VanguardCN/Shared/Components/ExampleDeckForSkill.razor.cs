@@ -133,7 +133,7 @@ public class ExampleDeckForSkill : ComponentBase, IDisposable
                 builder.AddContent(58, TotalPage);
                 builder.CloseElement();
                 builder.CloseElement();
-                if (CurrentPage - 2 > 1)
+                if (TotalPage >= 6 && CurrentPage - 2 > 1)
                 {
                     builder.AddMarkupContent(59, "<li class=\"page-item d-none d-sm-block\"><a class=\"page-link\">...</a></li>");
                 }
@@ -193,7 +193,7 @@ public class ExampleDeckForSkill : ComponentBase, IDisposable
                         }
                     }
                 }
-                if (CurrentPage + 2 < TotalPage)
+                if (TotalPage >= 6 && CurrentPage + 2 < TotalPage)
                 {
                     builder.AddMarkupContent(86, "<li class=\"page-item d-none d-sm-block\"><a class=\"page-link\">...</a></li>");
                 }
@@ -317,6 +317,7 @@ public class ExampleDeckForSkill : ComponentBase, IDisposable
         }
         catch (Exception)
         {
+            await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
         }
         IsLoading = false;
     }

@@ -52,6 +52,7 @@ namespace ShareComponent.Shared
         protected override async Task OnParametersSetAsync()
         {
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
             if (ApplicationState.TryTakeFromJson("AllNewItem", out List<Deck> cacheAllItem))
             {
@@ -187,7 +188,7 @@ namespace ShareComponent.Shared
                 __builder.AddContent(63, TotalPage);
                 __builder.CloseElement();
                 __builder.CloseElement();
-                if (CurrentPage - 2 > 1)
+                if (TotalPage >= 6 && CurrentPage - 2 > 1)
                 {
                     __builder.AddMarkupContent(64, "<li class=\"page-item d-none d-sm-block\"><a class=\"page-link\">...</a></li>");
                 }
@@ -248,7 +249,7 @@ namespace ShareComponent.Shared
                         }
                     }
                 }
-                if (CurrentPage + 2 < TotalPage)
+                if (TotalPage >= 6 && CurrentPage + 2 < TotalPage)
                 {
                     __builder.AddMarkupContent(91, "<li class=\"page-item d-none d-sm-block\"><a class=\"page-link\">...</a></li>");
                 }
