@@ -41,6 +41,13 @@ namespace ShareComponent.Tests
             Assert.Equal(new[] { "Blue-Eyes Spirit Dragon" }, Tiles(columns[1]).Keys);
             var skills = cut.FindAll("a[href^='/gameplay/duel-links/skills/']").Select(a => a.TextContent.Trim()).Distinct();
             Assert.Equal(new[] { "Peak Performance: 66.67%", "Destiny Draw: 33.33%" }, skills);
+
+            // The skill list handed another archetype.
+            var skillList = Render<SkillViewAnalytics>(p => p.Add(x => x.Archetype, "Blue-Eyes").Add(x => x.Gameplay, "duel-links"));
+            skillList.WaitForAssertion(() => Assert.Contains("Peak Performance", skillList.Markup), Wait);
+            skillList.Render(p => p.Add(x => x.Archetype, "Dark Magician"));
+            skillList.WaitForAssertion(() => Assert.Contains("Master of Magicians", skillList.Markup), Wait);
+            Assert.DoesNotContain("Peak Performance", skillList.Markup);
         }
 
         [Fact]
@@ -101,6 +108,12 @@ namespace ShareComponent.Tests
             pinned.WaitForAssertion(() => Assert.Equal(new[] { "/gameplay/master-duel/guide/5/sky-striker-trong-master-duel",
                 "/gameplay/master-duel/guide/6/blue-eyes-trong-master-duel" }, Hrefs(pinned, "/gameplay/")), Wait);
             Assert.Contains("Sky Striker trong Master Duel", pinned.Markup);
+
+            // The page hands the same lists another archetype and another deck.
+            ofArchetype.Render(p => p.Add(x => x.Archetype, "Blue-Eyes"));
+            ofDeck.Render(p => p.Add(x => x.DeckId, 4));
+            ofArchetype.WaitForAssertion(() => Assert.Equal("/gameplay/duel-links/guide/1/huong-dan-choi-blue-eyes-trong-duel-links", Hrefs(ofArchetype, "/gameplay/")[0]), Wait);
+            ofDeck.WaitForAssertion(() => Assert.Equal(new[] { "/gameplay/duel-links/guide/3/dark-magician-cach-xay-dung-deck" }, Hrefs(ofDeck, "/gameplay/")), Wait);
         }
 
         // The "and" goes before the last name only, also when an earlier name contains it.
@@ -153,7 +166,7 @@ namespace ShareComponent.Tests
 
             cut.Find("input.w-100").Change("ash");
             cut.Find("form").Submit();
-            Assert.EndsWith("/blog/search/ash", Services.GetRequiredService<NavigationManager>().Uri);
+            cut.WaitForAssertion(() => Assert.EndsWith("/blog/search/ash", Services.GetRequiredService<NavigationManager>().Uri), Wait);
         }
 
         [Fact]

@@ -69,6 +69,17 @@ namespace ShareComponent.Tests
             Assert.Equal(english ? "After" : "Sau", cut.FindAll("h5").Last().TextContent);
         }
 
+        // Two changes of one day, at different hours, stand once under that day.
+        [Fact]
+        public void A_days_tier_changes_stand_under_one_date()
+        {
+            var cut = Render<TierlistHistory>(p => p.Add(x => x.gameplay, "master-duel"));
+
+            cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll("h5.m-0")), Wait);
+            Assert.Equal(new[] { "15/03/2025", "15/02/2025" }, cut.FindAll("h5.m-0").Select(h => h.TextContent));
+            Assert.Equal(3, cut.FindAll("a[href*='/breakdown/']").Count);
+        }
+
         [Fact]
         public void Choosing_an_older_banlist_date_shows_its_changes()
         {

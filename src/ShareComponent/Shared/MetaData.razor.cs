@@ -60,7 +60,7 @@ namespace ShareComponent.Shared
                     head.AddMarkupContent(22, "\n        ");
                     head.OpenElement(23, "meta");
                     head.AddAttribute(24, "property", "og:image:type");
-                    head.AddAttribute(25, "content", "image/" + Image.Split(".").LastOrDefault());
+                    head.AddAttribute(25, "content", "image/" + Image.Split("?")[0].Split(".").LastOrDefault().Replace("jpg", "jpeg"));
                     head.CloseElement();
                 }
 

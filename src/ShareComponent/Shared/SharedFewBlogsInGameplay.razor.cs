@@ -24,6 +24,7 @@ namespace ShareComponent.Shared
         [Inject] private IPersistentComponentState ApplicationState { get; set; } = default!;
         [Inject] private IImageService _imageService { get; set; } = default!;
         [Inject] private IGameplayService _gameplayService { get; set; } = default!;
+        [Inject] private IJSRuntime JSRuntime { get; set; } = default!;
         [Inject] private IBlogService _blogService { get; set; } = default!;
         [Parameter] public string gameplay { get; set; } = default!;
         [Parameter] public bool IsHomePage { get; set; } = false;
@@ -251,6 +252,7 @@ namespace ShareComponent.Shared
             }
             catch (Exception)
             {
+                await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
             }
             _isLoading = false;
             IsDownloading = false;

@@ -264,6 +264,7 @@ namespace ShareComponent.Shared
         }
         protected override async Task OnParametersSetAsync()
         {
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
 
             if (!ApplicationState.TryTakeFromJson<List<YGOVN2.Shared.TierlistHistory>>(nameof(Tierlist), out var tier))
@@ -274,13 +275,15 @@ namespace ShareComponent.Shared
             {
                 IsLoading = false;
                 Tierlist = tier;
-                Dates = Tierlist.Select(c => c.Date).Distinct().OrderByDescending(c => c).ToList();
+                Dates = Tierlist.Select(c => c.Date.Date).Distinct().OrderByDescending(c => c).ToList();
             }
         }
         public async Task GetData()
         {
+            IsLoading = true;
             Tierlist = await _tierService.GetTierChangeLog(gameplay);
-            Dates = Tierlist.Select(c => c.Date).Distinct().OrderByDescending(c => c).ToList();
+            Dates = Tierlist.Select(c => c.Date.Date).Distinct().OrderByDescending(c => c).ToList();
+            IsLoading = false;
         }
         void IDisposable.Dispose()
         {

@@ -49,6 +49,7 @@ namespace ShareComponent.Shared
 
             IsLoading = true;
             StateHasChanged();
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
 
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();

@@ -31,6 +31,7 @@ namespace ShareComponent.Shared
 
         protected override async Task OnParametersSetAsync()
         {
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
             if (ApplicationState.TryTakeFromJson<List<VideoGameplay>>("VideoList-" + Archetype + "-" + Gameplay, out var videoList))
             {

@@ -533,6 +533,7 @@ namespace ShareComponent.Shared
             ArchetypeText = IsMetaDuelist ? "Archetypes that" : "Các Archetype được";
             BeingUsedText = IsMetaDuelist ? "used" : "sử dụng";
 
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
 
             if (ApplicationState.TryTakeFromJson<List<YGOVN2.Shared.LeaderBoard>>(this.Key, out var restored))

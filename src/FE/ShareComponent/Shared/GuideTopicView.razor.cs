@@ -137,9 +137,10 @@ namespace ShareComponent.Shared
             builder.CloseElement();
         }
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
             IsSelroRel = NavigationManager.Uri.IsSelroRel();
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
 
             if (!ApplicationState.TryTakeFromJson<List<GuideTopic>>(Key, out var breakDown))

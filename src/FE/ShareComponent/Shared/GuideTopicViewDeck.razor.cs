@@ -115,9 +115,10 @@ namespace ShareComponent.Shared
             }
         }
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
             IsSelroRel = NavigationManager.Uri.IsSelroRel();
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
 
             if (!ApplicationState.TryTakeFromJson<List<GuideTopic>>(Key, out var guide))

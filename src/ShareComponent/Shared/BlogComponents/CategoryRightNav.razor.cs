@@ -45,6 +45,6 @@ public partial class CategoryRightNav : ComponentBase
 
     public void Search()
     {
-        NavigationManager.NavigateTo($"/blog/search/{searchPost.SearchString}",true);
+        NavigationManager.NavigateTo($"/blog/search/{Uri.EscapeDataString(searchPost.SearchString ?? "")}",true);
     }
 }

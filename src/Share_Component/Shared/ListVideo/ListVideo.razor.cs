@@ -1,5 +1,6 @@
 using InterfaceService.Services;
 using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -13,6 +14,7 @@ namespace ShareComponent.Shared
         #region constructor
         [Inject] IPersistentComponentState? ApplicationState { get; set; }
         [Inject] IVideoGameplayService? _videoGameplayService { get; set; }
+        [Inject] IJSRuntime? JSRuntime { get; set; }
         #endregion
         #region Parameter
         public List<VideoGameplay> ItemList = new();
@@ -57,7 +59,7 @@ namespace ShareComponent.Shared
                 ItemList = await _videoGameplayService.GetAllVideoGameplayByArchetypeGameplay(Archetype, Gameplay);
 
             }
-            catch { }
+            catch { await JSRuntime.InvokeVoidAsync("SomethingWentWrong"); }
             IsLoading = false;
         }
 

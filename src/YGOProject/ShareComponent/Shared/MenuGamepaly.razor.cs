@@ -2,6 +2,7 @@ using InterfaceService.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
+using Microsoft.JSInterop;
 using ShareComponent.Shared.Skeleton;
 using YGOVN2.Shared;
 using YGOVN2.Shared.Extension;
@@ -25,6 +26,9 @@ public class MenuGameplay : ComponentBase, IDisposable
 
     [Inject]
     private NavigationManager NavigationManager { get; set; }
+
+    [Inject]
+    private IJSRuntime JSRuntime { get; set; }
 
     [Parameter]
     public string gameplay { get; set; }
@@ -146,6 +150,7 @@ public class MenuGameplay : ComponentBase, IDisposable
         }
         catch
         {
+            await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
         }
 
         _isLoading = false;
@@ -165,6 +170,7 @@ public class MenuGameplay : ComponentBase, IDisposable
     {
         IsMetaDuelist = StringExtension.IsMetaDuelist(NavigationManager.Uri);
 
+        persistingSubscription.Dispose();
         persistingSubscription =
             ApplicationState.RegisterOnPersisting(Persist);
 

@@ -73,9 +73,10 @@ public class SkillViewAnalytics : ComponentBase, IDisposable
     private PersistingComponentStateSubscription persistingSubscription;
     public bool IsMetaDuelist;
     public bool IsLoading;
-    protected override async Task OnInitializedAsync()
+    protected override async Task OnParametersSetAsync()
     {
         IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
+        persistingSubscription.Dispose();
         persistingSubscription =
            ApplicationState.RegisterOnPersisting(Persist);
         if (ApplicationState.TryTakeFromJson<List<StatisticsSkill>>("SkillList", out var restored))

@@ -271,6 +271,7 @@ public class StatisticCardComponent : ComponentBase, IDisposable
     protected override async Task OnParametersSetAsync()
     {
         IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
+        persistingSubscription.Dispose();
         persistingSubscription =
            ApplicationState.RegisterOnPersisting(Persist);
         if (ApplicationState.TryTakeFromJson<List<StatisticsCard>>("TopCard", out var restored) &&

@@ -198,6 +198,7 @@ namespace ShareComponent.Shared
             }
             catch (Exception)
             {
+                await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
             }
 
             IsLoading = false;

@@ -111,6 +111,7 @@ namespace ShareComponent.Shared
         protected override async Task OnParametersSetAsync()
         {
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
+            persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
 
             if (ApplicationState.TryTakeFromJson<List<MenuSelectionV2>>($"HotMenu-{gameplay}", out var restored))
