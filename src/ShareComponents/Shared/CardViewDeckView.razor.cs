@@ -22,7 +22,7 @@ namespace ShareComponent.Shared
         public bool HasBanlist;
         public string CardImage;
         public string BanUrl;
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
             IsMasterDuel = string.Equals(GameplayRarity, "master-duel", StringComparison.OrdinalIgnoreCase);
             IsDuelLinks = CardExtension.isDuelLinks(GameplayRarity);
