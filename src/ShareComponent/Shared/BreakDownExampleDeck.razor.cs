@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Radzen;
 using Radzen.Blazor.Rendering;
 using ShareComponent;
-using ShareComponent.Services;
 using YGOVN2.Shared;
 using YGOVN2.Shared.Extension;
 

@@ -3,8 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using ShareComponent.Shared.Skeleton;
-using ShareLoading.Shared;
-using ShareComponent.BlazorShareComponent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

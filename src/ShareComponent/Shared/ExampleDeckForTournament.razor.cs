@@ -1,10 +1,8 @@
 using YGOVN2.Shared;
 using Interface = InterfaceService;
 using Microsoft.AspNetCore.Components;
-using LogModel = InterfaceService.Models.LogModels;
 using YGOVN2.Shared.Extension;
 using Microsoft.JSInterop;
-using ShareComponent.Common;
 
 namespace ShareComponent.Shared
 {

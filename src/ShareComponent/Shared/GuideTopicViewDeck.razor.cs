@@ -11,7 +11,6 @@ using System.Net.Http.Json;
 using System.Threading.Tasks;
 using YGOVN2.Shared;
 using YGOVN2.Shared.Extension;
-using YGOVN2.Shared.Extension.Css;
 
 namespace ShareComponent.Shared
 {

@@ -1,6 +1,5 @@
 using InterfaceService.Services;
 using Microsoft.AspNetCore.Components;
-using ShareComponent.Extension;
 using YGOVN2.Shared;
 using YGOVN2.Shared.Extension;
 

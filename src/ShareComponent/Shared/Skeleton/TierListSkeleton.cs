@@ -7,8 +7,6 @@ using Microsoft.AspNetCore.Components.Web;
 using System.Net.Http.Json;
 using System.Text.Json;
 using YGOVN2.Shared;
-using LogOutService;
-using ShopService;
 using Microsoft.JSInterop;
 
 namespace ShareComponent.Shared.Skeleton
