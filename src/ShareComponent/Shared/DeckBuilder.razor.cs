@@ -94,8 +94,8 @@ namespace ShareComponent.Shared
             if (IsShop)
             {
                 Types = new List<SelectDropDown>();
-                SelectDropDown Standard = new SelectDropDown { Name = $"In: {EnumExtensions.GetDisplayName((PrintSettings)PrintSettings.Standard)}", Id = EnumExtensions.GetIntValue(PrintSettings.Standard) };
-                SelectDropDown Metal = new SelectDropDown { Name = $"In: {EnumExtensions.GetDisplayName((PrintSettings)PrintSettings.Metal)}", Id = EnumExtensions.GetIntValue(PrintSettings.Metal) };
+                SelectDropDown Standard = new SelectDropDown { Name = $"In: {EnumExtensions.GetDisplayName(PrintSettings.Standard)}", Id = EnumExtensions.GetIntValue(PrintSettings.Standard) };
+                SelectDropDown Metal = new SelectDropDown { Name = $"In: {EnumExtensions.GetDisplayName(PrintSettings.Metal)}", Id = EnumExtensions.GetIntValue(PrintSettings.Metal) };
                 Types.Add(Standard);
                 Types.Add(Metal);
                 var authstate = await AuthenticationStateProvider.GetAuthenticationStateAsync();
@@ -240,13 +240,11 @@ namespace ShareComponent.Shared
                 AllCardListGameplay = CurrentGameplay.Slug;
                 if (CardExtension.isRushDuel(CurrentGameplay.Slug))
                 {
-                    var allCards = await _cardService.GetNumberOfRushCard(50);
-                    AllCardList = allCards;
+                    AllCardList = await _cardService.GetNumberOfRushCard(50);
                 }
                 else
                 {
-                    var allCards = await _cardService.GetNumberOfCard(50);
-                    AllCardList = allCards;
+                    AllCardList = await _cardService.GetNumberOfCard(50);
                 }
             }
             if (currentDeck.Id != 0)
@@ -265,8 +263,7 @@ namespace ShareComponent.Shared
             if (currentDeck is not null)
             {
                 currentDeck = await _deckService.GetDeckById(currentDeck.Id);
-                var name = LocalDecks.Find(c => c.Id == currentDeck.Id).Name; ;
-                currentDeck.Name = name;
+                currentDeck.Name = LocalDecks.Find(c => c.Id == currentDeck.Id).Name;
                 Url = $@"{YGOVN2.Shared.StringExtension.GetBaseUrl(NavigationManager.Uri)}deck/details/{currentDeck.Id}";
                 var cards = await _cardService.GetListCardByDeckId(currentDeck.Id);
                 CurrentCardList = cards.Where(c => currentDeck.CardIDList.Exists(d => d == c.CardId)).ToList();
@@ -309,11 +306,10 @@ namespace ShareComponent.Shared
         public async Task OnChangeSelectDeck(object value)
         {
             isLoading = true;
-            var val = value is IEnumerable<object> ___val ? string.Join(", ", ___val) : value;
+            var val = value is IEnumerable<object> values ? string.Join(", ", values) : value;
             int deckId = Convert.ToInt32(val.ToString());
             currentDeck = await _deckService.GetDeckById(deckId);
-            string name = LocalDecks.Find(c => c.Id == currentDeck.Id).Name;
-            currentDeck.Name = name;
+            currentDeck.Name = LocalDecks.Find(c => c.Id == currentDeck.Id).Name;
             StateHasChanged();
             CurrentCardList = new List<Card>();
             SideDeckCardList = new List<Card>();
@@ -406,10 +402,9 @@ namespace ShareComponent.Shared
             {
                 isSearching = true;
                 searchModel.SearchString = val;
-                var name = val.ToString();
                 if (CardExtension.isRushDuel(CurrentGameplay.Slug))
                 {
-                    var searchCards = await _cardService.GetSearchRushCard(name.ToLower());
+                    var searchCards = await _cardService.GetSearchRushCard(val.ToLower());
                     if (searchCards.Any())
                     {
                         AllCardList = searchCards.ToList();
@@ -417,7 +412,7 @@ namespace ShareComponent.Shared
                 }
                 else
                 {
-                    var searchCards = await _cardService.GetSearchCard(name.ToLower());
+                    var searchCards = await _cardService.GetSearchCard(val.ToLower());
                     if (searchCards.Any())
                     {
                         AllCardList = searchCards.ToList();
@@ -599,7 +594,6 @@ namespace ShareComponent.Shared
                     else
                     {
                         await _deckService.EditDeck(currentDeck);
-                        var localDeck = LocalDecks.Find(c => c.Id == currentDeck.Id);
                         LocalDecks = LocalDecks.Where(c => c.Id != currentDeck.Id).ToList();
                     }
                     if (string.IsNullOrEmpty(currentDeck.Name))
