@@ -64,7 +64,7 @@ namespace ShareComponent.Shared
         {
             try
             {
-                var @result = await JSRuntime.InvokeAsync<string>("board.exportState", "json");
+                var result = await JSRuntime.InvokeAsync<string>("board.exportState", "json");
                 CurrentItem.Board = JsonDocument.Parse(result);
                 CurrentItem.CustomUserId = User.Id;
                 CurrentItem.DeckId = DeckId;
@@ -108,8 +108,8 @@ namespace ShareComponent.Shared
             }
             ShowSEO();
             //Check permision
-            (bool @isAuthenticated, string email) = await AuthenticationStateProvider.GetAuthenticationStateAsync();
-            if (@isAuthenticated)
+            (bool isAuthenticated, string email) = await AuthenticationStateProvider.GetAuthenticationStateAsync();
+            if (isAuthenticated)
             {
                 User = await userService.GetSingleUserByEmail(email);
             }
@@ -126,18 +126,18 @@ namespace ShareComponent.Shared
         {
             if(String.IsNullOrWhiteSpace(Title))
             {
-                var @isCreate = (CurrentItem?.Id ?? 0) == 0;
-                if (@isCreate && IsEdit)
+                var isCreate = (CurrentItem?.Id ?? 0) == 0;
+                if (isCreate && IsEdit)
                 {
                     Title = IsMetaDuelist ? "Create Combo" : "Tạo Combo";
                     Description = Title;
                 }
-                else if (!@isCreate && IsEdit)
+                else if (!isCreate && IsEdit)
                 {
                     Title = IsMetaDuelist ? "Edit Combo" : "Chỉnh sửa Combo";
                     Description = Title;
                 }
-                else if(!@isCreate && !IsEdit && IsDetailsPage) 
+                else if(!isCreate && !IsEdit && IsDetailsPage) 
                 {
                     Title = $"Combo #{CurrentItem.Id} - {CurrentItem.Name} - Duelist: {CurrentItem.CustomUserName}";
                     Description = Title;
@@ -149,8 +149,8 @@ namespace ShareComponent.Shared
         {
             if (firstRender)
             {
-                var @isCreate = (CurrentItem?.Id ?? 0) == 0;
-                if (@isCreate && ComboId != 0)
+                var isCreate = (CurrentItem?.Id ?? 0) == 0;
+                if (isCreate && ComboId != 0)
                 {
                     CurrentItem = await comboService.GetComboById(ComboId);
                     if ((CurrentItem?.Id ?? 0) == 0)
@@ -158,7 +158,7 @@ namespace ShareComponent.Shared
                         NavigationManager.NavigateTo("/404", false);
                     }
                 }
-                else if (@isCreate && !string.IsNullOrWhiteSpace(Archetype) && !string.IsNullOrWhiteSpace(Gameplay))
+                else if (isCreate && !string.IsNullOrWhiteSpace(Archetype) && !string.IsNullOrWhiteSpace(Gameplay))
                 {
                     CurrentItem = await comboService.GetBreakDownComboByArchetypeGameplay(Archetype, Gameplay);
                     if ((CurrentItem?.Id ?? 0) == 0)
@@ -210,7 +210,7 @@ namespace ShareComponent.Shared
                         builder.AddAttribute(22, "href", "/deck/details/" + CurrentItem.DeckId.ToString());
                         builder.AddContent(23, IsMetaDuelist ? "See Deck" : "Xem Deck");
                         builder.AddContent(24, " #");
-                        builder.AddContent(25, (object)CurrentItem.DeckId);
+                        builder.AddContent(25, CurrentItem.DeckId);
                         builder.CloseElement();
                         builder.CloseElement();
                         builder.CloseElement();
@@ -265,7 +265,7 @@ namespace ShareComponent.Shared
                             builder.AddAttribute(55, "href", "/deck/details/" + CurrentItem.DeckId.ToString());
                             builder.AddContent(56, IsMetaDuelist ? "See Deck" : "Xem Deck");
                             builder.AddContent(57, " #");
-                            builder.AddContent(58, (object)CurrentItem.DeckId);
+                            builder.AddContent(58, CurrentItem.DeckId);
                             builder.CloseElement();
                         }
                         if (CurrentItem.CustomUserId == User?.Id)
