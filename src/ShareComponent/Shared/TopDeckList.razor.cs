@@ -194,7 +194,7 @@ namespace ShareComponent.Shared
                 }
                 for (int i = 1; i <= TotalPage; i++)
                 {
-                    var Pages = i;
+                    var page = i;
                     if (TotalPage < 6)
                     {
                         if (i == CurrentPage)
@@ -215,8 +215,8 @@ namespace ShareComponent.Shared
                             __builder.AddAttribute(73, "class", "page-item d-none d-sm-block");
                             __builder.OpenElement(74, "a");
                             __builder.AddAttribute(75, "class", "page-link");
-                            __builder.AddAttribute(76, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => GoToPage(Pages)));
-                            __builder.AddContent(77, Pages);
+                            __builder.AddAttribute(76, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => GoToPage(page)));
+                            __builder.AddContent(77, page);
                             __builder.CloseElement();
                             __builder.CloseElement();
                         }
@@ -242,8 +242,8 @@ namespace ShareComponent.Shared
                             __builder.AddAttribute(86, "class", "page-item d-none d-sm-block");
                             __builder.OpenElement(87, "a");
                             __builder.AddAttribute(88, "class", "page-link");
-                            __builder.AddAttribute(89, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => GoToPage(Pages)));
-                            __builder.AddContent(90, Pages);
+                            __builder.AddAttribute(89, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => GoToPage(page)));
+                            __builder.AddContent(90, page);
                             __builder.CloseElement();
                             __builder.CloseElement();
                         }
@@ -293,8 +293,7 @@ namespace ShareComponent.Shared
         {
             if (pageNumber != 1)
             {
-                int Page = (pageNumber - 1) * PageSize;
-                itemList = AllNewItem.Skip(Page).Take(PageSize).ToList();
+                itemList = AllNewItem.Skip((pageNumber - 1) * PageSize).Take(PageSize).ToList();
                 CurrentPage = pageNumber;
             }
             else
