@@ -35,21 +35,20 @@ namespace ShareComponent.Shared
             if (firstRender)
             {
                 var authState = await AuthenticationStateProvider.GetAuthenticationStateAsync();
-                var isAuthenticated = authState.Item1;
                 var email = authState.Item2;
-                IsAuthenticated = isAuthenticated;
+                IsAuthenticated = authState.Item1;
                 if (IsAuthenticated)
                 {
                     User = await _userService.GetSingleUserByEmail(email);
                     Carts = await _shopService.GetCurrentCart();
-                    var Carts2 = await _shopService.GetCurrentUserCart(User.Id);
-                    if (Carts.SequenceEqual(Carts2) == false)
+                    var userCarts = await _shopService.GetCurrentUserCart(User.Id);
+                    if (Carts.SequenceEqual(userCarts) == false)
                     {
-                        var isCurrentCartSmaller = Carts.Count < Carts2.Count;
+                        var isCurrentCartSmaller = Carts.Count < userCarts.Count;
 
                         if (isCurrentCartSmaller == true)
                         {
-                            Carts = Carts2;
+                            Carts = userCarts;
                         }
                         else
                         {
@@ -124,8 +123,7 @@ namespace ShareComponent.Shared
 
                     if (carts != null)
                     {
-                        var indexedCart = Carts.IndexOf(cart);
-                        carts.RemoveAt(indexedCart);
+                        carts.RemoveAt(Carts.IndexOf(cart));
 
                         StateHasChanged();
 
