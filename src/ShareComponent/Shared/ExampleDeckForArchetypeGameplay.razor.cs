@@ -72,10 +72,10 @@ namespace ShareComponent.Shared
             IsLoading = true;
             try
             {
-                List<Deck> Getitem = await _deckService.GetDeckByArchetype(archetype, gameplay);
-                if (Getitem != null)
+                List<Deck> decks = await _deckService.GetDeckByArchetype(archetype, gameplay);
+                if (decks != null)
                 {
-                    AllItem = Getitem.OrderByDescending(c => c.Id).ToList();
+                    AllItem = decks.OrderByDescending(c => c.Id).ToList();
                     itemList = AllItem.Take(PageSize).ToList();
 
                     //Paging

@@ -274,8 +274,8 @@ namespace ShareComponent.Shared
         {
             if (pageNumber != 1)
             {
-                int currentPage = (pageNumber - 1) * PageSize;
-                itemList = AllItem.Skip(currentPage).Take(PageSize).ToList();
+                int skipCount = (pageNumber - 1) * PageSize;
+                itemList = AllItem.Skip(skipCount).Take(PageSize).ToList();
                 CurrentPage = pageNumber;
             }
             else

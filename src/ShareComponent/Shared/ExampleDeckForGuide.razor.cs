@@ -48,8 +48,8 @@ namespace ShareComponent.Shared
         {
             if (pageNumber != 1)
             {
-                var Displaycount = (pageNumber - 1) * PageSize;
-                itemList = AllItem.Skip(Displaycount).Take(PageSize).ToList();
+                var skipCount = (pageNumber - 1) * PageSize;
+                itemList = AllItem.Skip(skipCount).Take(PageSize).ToList();
                 CurrentPage = pageNumber;
             }
             else

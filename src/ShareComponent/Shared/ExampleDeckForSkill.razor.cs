@@ -286,8 +286,8 @@ public class ExampleDeckForSkill : ComponentBase, IDisposable
     {
         if (pageNumber != 1)
         {
-            int nextPage = (pageNumber - 1) * PageSize;
-            itemList = AllItem.Skip(nextPage).Take(PageSize).ToList();
+            int skipCount = (pageNumber - 1) * PageSize;
+            itemList = AllItem.Skip(skipCount).Take(PageSize).ToList();
             CurrentPage = pageNumber;
         }
         else

@@ -67,8 +67,8 @@ namespace ShareComponent.Shared
             IsLoading = true;
             try
             {
-                var dataTerm = await _deckService.GetDeckUserProfile(UserId);
-                AllItem = dataTerm.OrderByDescending(x => x.Id).ToList();
+                var decks = await _deckService.GetDeckUserProfile(UserId);
+                AllItem = decks.OrderByDescending(x => x.Id).ToList();
                 itemList = AllItem.Take(PageSize).ToList();
                 if (AllItem.Count < PageSize)
                 {
