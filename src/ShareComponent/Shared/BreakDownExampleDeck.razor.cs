@@ -33,9 +33,9 @@ namespace ShareComponent.Shared
         {
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
-            if (ApplicationState.TryTakeFromJson<Deck>("BreakDownExampleDeckView", out var _data))
+            if (ApplicationState.TryTakeFromJson<Deck>("BreakDownExampleDeckView", out var restored))
             {
-                ExampleDeck = _data;
+                ExampleDeck = restored;
                 _isLoading = false;
             }
             else

@@ -33,9 +33,9 @@ namespace ShareComponent.Shared
         {
             IsMetaDuelist = NavigationManager.Uri.IsMetaDuelist();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
-            if (ApplicationState.TryTakeFromJson<List<YGOVN2.Shared.StatisticsCard>>(Key, out var latestHits))
+            if (ApplicationState.TryTakeFromJson<List<YGOVN2.Shared.StatisticsCard>>(Key, out var restored))
             {
-                ItemList = latestHits;
+                ItemList = restored;
                 IsLoading = false;
             }
             else

@@ -87,14 +87,14 @@ namespace ShareComponent.Shared
             if (ApplicationState.TryTakeFromJson<Deck>(
                          $"{nameof(ExampleDeckView)}-{DeckId}", out var restoredData) &
                         ApplicationState.TryTakeFromJson<DeckCardModel>(
-                         $"{nameof(DeckCard)}-{DeckId}", out var restoredData2) &
+                         $"{nameof(DeckCard)}-{DeckId}", out var restoredDeckCard) &
                         ApplicationState.TryTakeFromJson<List<Card>>(
-                         $"{nameof(DistinctCard)}-{DeckId}", out var restoredData3))
+                         $"{nameof(DistinctCard)}-{DeckId}", out var restoredDistinctCard))
             {
                 IsLoadding = false;
                 Deck = restoredData;
-                DeckCard = restoredData2;
-                DistinctCard = restoredData3;
+                DeckCard = restoredDeckCard;
+                DistinctCard = restoredDistinctCard;
                 return;
             }
 
