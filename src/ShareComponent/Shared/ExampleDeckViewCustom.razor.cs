@@ -111,11 +111,11 @@ namespace ShareComponent.Shared
             var defaultItem = new SelectDropDown();
             defaultItem.Name = "In: " + PrintSettings.Ink.GetDisplayName();
             defaultItem.Id = PrintSettings.Ink.GetIntValue();
-            var defaulted = new SelectDropDown();
-            defaulted.Name = "In: " + PrintSettings.Ultimate.GetDisplayName();
-            defaulted.Id = PrintSettings.Ultimate.GetIntValue();
+            var ultimateItem = new SelectDropDown();
+            ultimateItem.Name = "In: " + PrintSettings.Ultimate.GetDisplayName();
+            ultimateItem.Id = PrintSettings.Ultimate.GetIntValue();
             Types.Add(defaultItem);
-            Types.Add(defaulted);
+            Types.Add(ultimateItem);
             var authState = await AuthenticationStateProvider.GetAuthenticationStateAsync();
             IsAuthenticated = authState.isSuccess;
             if(Deck != null && Deck.Id != 0 && (CardList == null || CardList.Count == 0))
@@ -177,8 +177,7 @@ namespace ShareComponent.Shared
         {
             if (firstRender)
             {
-                var screenSize = await JSRuntime.InvokeAsync<Double>("GetScreenWidth");
-                Screen = screenSize;
+                Screen = await JSRuntime.InvokeAsync<Double>("GetScreenWidth");
             }
         }
         public bool IsLoadding;

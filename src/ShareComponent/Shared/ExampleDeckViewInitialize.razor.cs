@@ -68,8 +68,8 @@ namespace ShareComponent.Shared
         }
         public async Task OpenModal(Card card)
         {
-            var test = await JSRuntime.InvokeAsync<double>("GetScreenWidth");
-            if (test < 768)
+            var screenWidth = await JSRuntime.InvokeAsync<double>("GetScreenWidth");
+            if (screenWidth < 768)
             {
                 currentCard = card;
                 await _dialog.Open();
@@ -267,8 +267,8 @@ namespace ShareComponent.Shared
             IsLoadding = true;
             if (Deck != null && Deck.Id != 0)
             {
-                var mainCards = await _cardService.GetListCardByDeckId(Deck.Id);
-                DeckCard = mainCards.GetDeckCard(Deck.CardIDList, Deck.SideDeckCardIDList);
+                var cards = await _cardService.GetListCardByDeckId(Deck.Id);
+                DeckCard = cards.GetDeckCard(Deck.CardIDList, Deck.SideDeckCardIDList);
             }
             IsLoadding = false;
             StateHasChanged();
