@@ -77,7 +77,7 @@ namespace ShareComponent.Shared
         }
         public async Task removeBackDrop()
         {
-            await JSRuntime.InvokeVoidAsync("removeBackDrop", new object?[] { });
+            await JSRuntime.InvokeVoidAsync("removeBackDrop");
         }
     }
 }

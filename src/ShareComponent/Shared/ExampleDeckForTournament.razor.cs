@@ -1,5 +1,4 @@
 using YGOVN2.Shared;
-using Interface = InterfaceService;
 using Microsoft.AspNetCore.Components;
 using YGOVN2.Shared.Extension;
 using Microsoft.JSInterop;
@@ -10,7 +9,7 @@ namespace ShareComponent.Shared
     {
         private PersistingComponentStateSubscription persistingSubscription;
         [Inject]
-        private Interface.Services.IPersistentComponentState ApplicationState { get; set; }
+        private InterfaceService.Services.IPersistentComponentState ApplicationState { get; set; }
         [Inject]
         private InterfaceService.Services.IDeckService _deckService { get; set; }
         [Inject]
