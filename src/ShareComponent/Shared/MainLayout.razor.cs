@@ -132,9 +132,9 @@ public class MainLayout : LayoutComponentBase
             var currentLanguage = await _localStorage.GetItem<string>("YGO_LANGUAGE");
             Environment.SetEnvironmentVariable("YGO_LANGUAGE", currentLanguage);
 
-            string lUri = NavigationManager.GetUriWithQueryParameter("YGO_LANGUAGE", currentLanguage);
-            if (!NavigationManager.Uri.Equals(lUri, StringComparison.OrdinalIgnoreCase)) {
-                NavigationManager.NavigateTo(lUri, false);
+            string languageUri = NavigationManager.GetUriWithQueryParameter("YGO_LANGUAGE", currentLanguage);
+            if (!NavigationManager.Uri.Equals(languageUri, StringComparison.OrdinalIgnoreCase)) {
+                NavigationManager.NavigateTo(languageUri, false);
                 await JSRuntime.InvokeVoidAsync("refeshCurrentPage");
             }
             

@@ -29,7 +29,7 @@ public class AdsComponent : ComponentBase
             Ads = b =>
             {
                 b.OpenElement(0, "ins");
-                var eventProperties = new List<KeyValuePair<string, object>>()
+                var adAttributes = new List<KeyValuePair<string, object>>()
                 {
                     new KeyValuePair<string,object>("class","adsbygoogle"),
                     new KeyValuePair<string,object>("style", Style ?? ""),
@@ -40,9 +40,9 @@ public class AdsComponent : ComponentBase
                 };
                 if (!string.IsNullOrWhiteSpace(Layout))
                 {
-                    eventProperties.Add(new KeyValuePair<string, object>("data-ad-layout", Layout));
+                    adAttributes.Add(new KeyValuePair<string, object>("data-ad-layout", Layout));
                 }
-                b.AddMultipleAttributes(1, eventProperties);
+                b.AddMultipleAttributes(1, adAttributes);
                 b.CloseElement();
                 b.OpenElement(0, "script");
                 b.AddContent(3, @"(adsbygoogle = window.adsbygoogle || []).push({});");
