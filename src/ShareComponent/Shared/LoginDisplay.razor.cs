@@ -427,12 +427,12 @@ namespace ShareComponent.Shared
                 {
                     items.OpenComponent<RadzenSelectBarItem>(228);
                     items.AddComponentParameter(229, "Text", "English");
-                    items.AddComponentParameter(230, "Value", (object)true);
+                    items.AddComponentParameter(230, "Value", true);
                     items.CloseComponent();
                     items.AddMarkupContent(231, "\n                                        ");
                     items.OpenComponent<RadzenSelectBarItem>(232);
                     items.AddComponentParameter(233, "Text", "Tiếng Việt");
-                    items.AddComponentParameter(234, "Value", (object)false);
+                    items.AddComponentParameter(234, "Value", false);
                     items.CloseComponent();
                 }));
                 content.CloseComponent();

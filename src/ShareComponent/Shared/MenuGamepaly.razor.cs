@@ -73,8 +73,7 @@ public class MenuGameplay : ComponentBase, IDisposable
         builder.OpenElement(3, "div");
         builder.AddAttribute(4, "class", "row " + rowMargin + " justify-content-center");
 
-        var menus = CollectionExtension.SpanLoop(ItemList);
-        foreach (var menu in menus)
+        foreach (var menu in CollectionExtension.SpanLoop(ItemList))
         {
             builder.OpenElement(5, "div");
             builder.AddAttribute(6, "class", col);

@@ -206,12 +206,12 @@ namespace ShareComponent.Shared
                 {
                     itemsBuilder.OpenComponent<RadzenSelectBarItem>(117);
                     itemsBuilder.AddComponentParameter(118, "Text", "English");
-                    itemsBuilder.AddComponentParameter(119, "Value", (object)true);
+                    itemsBuilder.AddComponentParameter(119, "Value", true);
                     itemsBuilder.CloseComponent();
                     itemsBuilder.AddMarkupContent(120, "\n                                                        ");
                     itemsBuilder.OpenComponent<RadzenSelectBarItem>(121);
                     itemsBuilder.AddComponentParameter(122, "Text", "Tiếng Việt");
-                    itemsBuilder.AddComponentParameter(123, "Value", (object)false);
+                    itemsBuilder.AddComponentParameter(123, "Value", false);
                     itemsBuilder.CloseComponent();
                 }));
                 builder.CloseComponent();
