@@ -120,14 +120,14 @@ namespace ShareComponent.Shared
             persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
 
-            if (!ApplicationState.TryTakeFromJson<List<GuideTopic>>(Key, out var guide))
+            if (!ApplicationState.TryTakeFromJson<List<GuideTopic>>(Key, out var restored))
             {
                 await GetData();
             }
             else
             {
                 IsLoadding = false;
-                GuideList = guide;
+                GuideList = restored;
             }
         }
 

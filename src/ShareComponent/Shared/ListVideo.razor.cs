@@ -42,10 +42,10 @@ namespace ShareComponent.Shared
             persistingSubscription =
             ApplicationState.RegisterOnPersisting(Persist);
 
-            if (ApplicationState.TryTakeFromJson<List<VideoGameplay>>("VideoItemList", out var item))
+            if (ApplicationState.TryTakeFromJson<List<VideoGameplay>>("VideoItemList", out var restored))
             {
                 IsLoading = false;
-                ItemList = item;
+                ItemList = restored;
             }
             else
                 await GetData();

@@ -291,11 +291,11 @@ public class StatisticCardComponent : ComponentBase, IDisposable
         IsLoading = true;
         TopCard = new List<StatisticsCard>();
         OtherCard = new List<StatisticsCard>();
-        var card = await _statisticsService.GetStatisticsCardByArchetypeGameplay(Archetype, Gameplay);
-        card = CardExtension.SortCards(card);
-        for(int i = 0; i < card.Count; i++)
+        var statistics = await _statisticsService.GetStatisticsCardByArchetypeGameplay(Archetype, Gameplay);
+        statistics = CardExtension.SortCards(statistics);
+        for(int i = 0; i < statistics.Count; i++)
         {
-            var c = card[i];
+            var c = statistics[i];
             if (CardExtension.IsMainDeckCard(c.Card.Type))
             {
                 TopCard.Add(c);

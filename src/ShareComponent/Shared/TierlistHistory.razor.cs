@@ -267,14 +267,14 @@ namespace ShareComponent.Shared
             persistingSubscription.Dispose();
             persistingSubscription = ApplicationState.RegisterOnPersisting(Persist);
 
-            if (!ApplicationState.TryTakeFromJson<List<YGOVN2.Shared.TierlistHistory>>(nameof(Tierlist), out var tier))
+            if (!ApplicationState.TryTakeFromJson<List<YGOVN2.Shared.TierlistHistory>>(nameof(Tierlist), out var restored))
             {
                 await GetData();
             }
             else
             {
                 IsLoading = false;
-                Tierlist = tier;
+                Tierlist = restored;
                 Dates = Tierlist.Select(c => c.Date.Date).Distinct().OrderByDescending(c => c).ToList();
             }
         }
