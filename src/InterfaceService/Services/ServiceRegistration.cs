@@ -41,7 +41,6 @@ namespace InterfaceService.Services
             services.AddScoped<IImageService, ImageService>();
             services.AddScoped<ILocalStorage, LocalStorage>();
             services.AddScoped<INavigationService, NavigationService>();
-            services.AddScoped<IPersistentComponentState, PersistentComponentStateAdapter>();
             services.AddScoped<IShoppingCart, ShoppingCartState>();
             return services;
         }

@@ -15,7 +15,7 @@ namespace ShareComponent.Shared
         [Parameter]
         public string Gameplay { get; set; }
 
-        [Inject] IPersistentComponentState ApplicationState { get; set; }
+        [Inject] PersistentComponentState ApplicationState { get; set; }
         [Inject] IBoxService _boxService { get; set; }
         [Inject] NavigationManager NavigationManager { get; set; }
 

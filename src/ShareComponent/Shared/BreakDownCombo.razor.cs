@@ -13,7 +13,7 @@ namespace ShareComponent.Shared
         public string archetype { get; set; }
         [Parameter]
         public string gameplay { get; set; }
-        [Inject] IPersistentComponentState ApplicationState { get; set; }
+        [Inject] PersistentComponentState ApplicationState { get; set; }
         [Inject] IComboService comboService { get; set; }
         public List<YGOVN2.Shared.Combo> ItemList = new();
         public YGOVN2.Shared.Combo Combo = new();

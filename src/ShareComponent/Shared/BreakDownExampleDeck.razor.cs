@@ -14,7 +14,7 @@ namespace ShareComponent.Shared
         public string gameplay { get; set; }
         [Parameter]
         public string archetype { get; set; }
-        [Inject] private IPersistentComponentState ApplicationState { get; set; }
+        [Inject] private PersistentComponentState ApplicationState { get; set; }
         [Inject] private NavigationManager NavigationManager { get; set; }
         [Inject] private IDeckService _deckService { get; set; }
         public Deck ExampleDeck = new();

@@ -11,7 +11,7 @@ namespace ShareComponent.Shared
 {
     public partial class CardDetailAnalytics : IDisposable
     {
-        [Inject] private IPersistentComponentState ApplicationState { get; set; } = default!;
+        [Inject] private PersistentComponentState ApplicationState { get; set; } = default!;
         [Inject] private InterfaceService.Services.IStatisticsService _statisticsService { get; set; }
         [Inject] private NavigationManager NavigationManager { get; set; }
         [Parameter] public string CardName { get; set; }

@@ -18,7 +18,7 @@ namespace ShareComponent.Shared
         [Inject]
         IAuthenticationStateProvider AuthenticationStateProvider { get; set; }
         [Inject]
-        IPersistentComponentState ApplicationState { get; set; }
+        PersistentComponentState ApplicationState { get; set; }
         [Inject]
         IUserService userService { get; set; }
         [Inject]

@@ -12,7 +12,7 @@ namespace ShareComponent.Shared
         public List<YGOVN2.Shared.Combo> ItemList = new();
         public YGOVN2.Shared.Combo Combo = new();
         private PersistingComponentStateSubscription persistingSubscription;
-        [Inject] private IPersistentComponentState ApplicationState { get; set; }
+        [Inject] private PersistentComponentState ApplicationState { get; set; }
         [Inject] private IComboService comboService { get; set; }
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {

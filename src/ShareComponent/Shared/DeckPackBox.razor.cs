@@ -13,7 +13,7 @@ namespace ShareComponent.Shared
         [Parameter] public int DeckId { get; set; }
         public List<DeckPackBoxModel> ItemList = new();
         public List<DeckPackBoxModel> AllItem = new();
-        [Inject] private IPersistentComponentState ApplicationState { get; set; }
+        [Inject] private PersistentComponentState ApplicationState { get; set; }
         private PersistingComponentStateSubscription persistingSubscription;
         [Inject] private IBoxService _boxService { get; set; }
         [Inject] private NavigationManager NavigationManager { get; set; }

@@ -27,7 +27,7 @@ namespace ShareComponent.Shared
         public string Character { get; set; }
         [Parameter]
         public string gameplay { get; set; }
-        [Inject] private IPersistentComponentState ApplicationState { get; set; }
+        [Inject] private PersistentComponentState ApplicationState { get; set; }
         [Inject] private IDeckService _deckService { get; set; }
         [Inject] private NavigationManager NavigationManager { get; set; }
         [Inject] private IJSRuntime JSRuntime { get; set; }

@@ -29,7 +29,7 @@ public class ExampleDeckForSkill : ComponentBase, IDisposable
     public bool IsLoading = false;
     public bool IsMetaDuelist = false;
     #region[DI]
-    [Inject] private IPersistentComponentState ApplicationState { get; set; }
+    [Inject] private PersistentComponentState ApplicationState { get; set; }
 
     [Inject] private IDeckService _deckService { get; set; }
 

@@ -9,7 +9,7 @@ namespace ShareComponent.Shared
     {
         private PersistingComponentStateSubscription persistingSubscription;
         [Inject]
-        private InterfaceService.Services.IPersistentComponentState ApplicationState { get; set; }
+        private PersistentComponentState ApplicationState { get; set; }
         [Inject]
         private InterfaceService.Services.IDeckService _deckService { get; set; }
         [Inject]

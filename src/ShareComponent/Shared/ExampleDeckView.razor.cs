@@ -17,7 +17,7 @@ namespace ShareComponent.Shared
         private const string ScrollContainerStyle = "height: 78vh;overflow-y: scroll; overflow-x: hidden;";
 
         [Inject]
-        private IPersistentComponentState ApplicationState { get; set; }
+        private PersistentComponentState ApplicationState { get; set; }
         [Inject] private IDeckService _deckService { get; set; }
         [Inject] private ICardService _cardService { get; set; }
         [Inject] private NavigationManager NavigationManager { get; set; }

@@ -22,7 +22,7 @@ namespace ShareComponent.Shared
         [Inject] private IGuideService _guideService { get; set; } = default!;
 
         [Inject]
-        private IPersistentComponentState ApplicationState { get; set; }
+        private PersistentComponentState ApplicationState { get; set; }
 
         [Parameter]
         public string Archetype { get; set; }

@@ -17,7 +17,7 @@ namespace ShareComponent.Shared
     public class GuideTopicViewDeck : ComponentBase, IDisposable
     {
         [Inject]
-        private IPersistentComponentState ApplicationState { get; set; }
+        private PersistentComponentState ApplicationState { get; set; }
 
         [Inject] private IGuideService _guideService { get; set; } = default!;
 

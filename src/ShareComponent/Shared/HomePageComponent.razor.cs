@@ -19,7 +19,7 @@ namespace ShareComponent.Shared
 {
     public class HomePageComponent : ComponentBase, IDisposable
     {
-        [Inject] private IPersistentComponentState ApplicationState { get; set; }
+        [Inject] private PersistentComponentState ApplicationState { get; set; }
         [Inject] private InterfaceService.Services.ICardService _cardService { get; set; }
         [Inject] private InterfaceService.Services.IGameplayService _gameplayService { get; set; }
         [Inject] private InterfaceService.Services.ICardSuggestionService _cardSuggestion { get; set; }

@@ -12,7 +12,7 @@ namespace ShareComponent.Shared
 {
     public class HotMenuGameplay : ComponentBase, IDisposable
     {
-        [Inject] private IPersistentComponentState ApplicationState { get; set; }
+        [Inject] private PersistentComponentState ApplicationState { get; set; }
         [Inject] private IMenuService _menuService { get; set; }
         [Inject] private NavigationManager NavigationManager { get; set; }
 

@@ -202,7 +202,7 @@ namespace ShareComponent.Shared
         [Inject] NavigationManager NavigationManager { get; set; } = null!;
 
         [Inject]
-        private IPersistentComponentState? ApplicationState { get; set; }
+        private PersistentComponentState? ApplicationState { get; set; }
 
         [Inject]
         private ILeaderBoardService? _leaderBoardService { get; set; }

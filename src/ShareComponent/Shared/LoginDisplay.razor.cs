@@ -25,7 +25,7 @@ namespace ShareComponent.Shared
         private const string ManageRoles = "Administrator,Moderator";
 
         [Inject]
-        private IPersistentComponentState ApplicationState { get; set; }
+        private PersistentComponentState ApplicationState { get; set; }
         [Inject]
         private IGameplayService _gameplayService { get; set; }
         [Inject]

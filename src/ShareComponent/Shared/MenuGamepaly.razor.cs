@@ -13,7 +13,7 @@ namespace ShareComponent.Shared;
 public class MenuGameplay : ComponentBase, IDisposable
 {
     [Inject]
-    private IPersistentComponentState ApplicationState { get; set; }
+    private PersistentComponentState ApplicationState { get; set; }
 
     [Inject]
     private IMenuService _menuService { get; set; }

@@ -17,7 +17,7 @@ namespace ShareComponent.Shared
     public class MenuModal : ComponentBase, IDisposable
     {
         [Inject]
-        private IPersistentComponentState ApplicationState { get; set; }
+        private PersistentComponentState ApplicationState { get; set; }
         [Inject]
         private IGameplayService _gameplayService { get; set; }
         [Inject]

@@ -21,7 +21,7 @@ namespace ShareComponent.Shared
     {
 
         private PersistingComponentStateSubscription persistingSubscription;
-        [Inject] private IPersistentComponentState ApplicationState { get; set; } = default!;
+        [Inject] private PersistentComponentState ApplicationState { get; set; } = default!;
         [Inject] private IImageService _imageService { get; set; } = default!;
         [Inject] private IGameplayService _gameplayService { get; set; } = default!;
         [Inject] private IJSRuntime JSRuntime { get; set; } = default!;

@@ -68,7 +68,7 @@ public class SkillViewAnalytics : ComponentBase, IDisposable
     }
 
     #region Static Rendering
-    [Inject] IPersistentComponentState ApplicationState { get; set; }
+    [Inject] PersistentComponentState ApplicationState { get; set; }
 
     private PersistingComponentStateSubscription persistingSubscription;
     public bool IsMetaDuelist;

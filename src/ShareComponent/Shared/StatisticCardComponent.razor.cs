@@ -18,7 +18,7 @@ namespace ShareComponent.Shared;
 
 public class StatisticCardComponent : ComponentBase, IDisposable
 {
-    [Inject] IPersistentComponentState ApplicationState { get; set; }
+    [Inject] PersistentComponentState ApplicationState { get; set; }
     [Inject] private IJSRuntime JSRuntime { get; set; }
     [Parameter] public string Gameplay { get; set; }
     [Parameter] public string Archetype { get; set; }

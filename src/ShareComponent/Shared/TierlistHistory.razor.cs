@@ -18,7 +18,7 @@ namespace ShareComponent.Shared
         [Parameter]
         public bool IsMetaDuelist { get; set; }
         [Inject]
-        private IPersistentComponentState ApplicationState { get; set; }
+        private PersistentComponentState ApplicationState { get; set; }
         [Inject]
         private ITierService _tierService { get; set; }
         private PersistingComponentStateSubscription persistingSubscription;

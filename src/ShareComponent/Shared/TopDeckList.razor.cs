@@ -14,7 +14,7 @@ namespace ShareComponent.Shared
 {
     public class TopDeckList : ComponentBase, IDisposable
     {
-        [Inject] private IPersistentComponentState ApplicationState { get; set; }
+        [Inject] private PersistentComponentState ApplicationState { get; set; }
         [Inject] private NavigationManager NavigationManager { get; set; }
         [Parameter] public string gameplay { get; set; }
 

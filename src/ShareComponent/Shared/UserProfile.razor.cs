@@ -12,7 +12,7 @@ namespace ShareComponent.Shared
         public CustomUserProfile User = new CustomUserProfile();
         public bool IsLoading = false;
         [Inject]
-        private IPersistentComponentState ApplicationState { get; set; }
+        private PersistentComponentState ApplicationState { get; set; }
 
         [Inject]
         private NavigationManager NavigationManager { get; set; }

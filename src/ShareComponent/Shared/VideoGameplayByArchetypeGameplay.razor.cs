@@ -17,7 +17,7 @@ namespace ShareComponent.Shared
         public bool IsLoadding = false;
         public List<VideoGameplay> VideoList = new List<VideoGameplay>();
         [Inject]
-        private IPersistentComponentState ApplicationState { get; set; }
+        private PersistentComponentState ApplicationState { get; set; }
         public string videoUrl;
         [Inject]
         private IVideoGameplayService _videoGameplayService { get; set; }

@@ -14,7 +14,7 @@ public partial class VideoGameplayByDeck : ComponentBase, IDisposable
 
     [Parameter] public bool IsMetaDuelist { get; set; }
 
-    [Inject] IPersistentComponentState ApplicationState { get; set; }
+    [Inject] PersistentComponentState ApplicationState { get; set; }
 
     [Inject] IVideoGameplayService _videoGameplayService { get; set; }
 

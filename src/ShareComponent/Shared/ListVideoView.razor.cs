@@ -12,7 +12,7 @@ namespace ShareComponent.Shared
     public partial class ListVideoView : ComponentBase, IDisposable
     {
         #region constructor
-        [Inject] IPersistentComponentState? ApplicationState { get; set; }
+        [Inject] PersistentComponentState? ApplicationState { get; set; }
         [Inject] IVideoGameplayService? _videoGameplayService { get; set; }
         [Inject] IJSRuntime? JSRuntime { get; set; }
         #endregion
