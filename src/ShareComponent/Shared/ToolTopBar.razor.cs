@@ -8,8 +8,8 @@ namespace ShareComponent.Shared
 {
     public class ToolTopBar : ComponentBase
     {
-        public bool IsShow = false;
-        public bool IsShow2 = false;
+        public bool IsShowContact = false;
+        public bool IsShowCommunity = false;
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -21,15 +21,15 @@ namespace ShareComponent.Shared
             builder.OpenElement(5, "div");
             builder.AddAttribute(6, "class", "topbar-text dropdown disable-autohide");
             builder.OpenElement(7, "a");
-            builder.AddAttribute(8, "class", "topbar-link dropdown-toggle " + (IsShow ? "show" : string.Empty));
+            builder.AddAttribute(8, "class", "topbar-link dropdown-toggle " + (IsShowContact ? "show" : string.Empty));
             builder.AddAttribute(9, "style", "cursor: pointer;");
-            builder.AddAttribute(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ShowToggle));
+            builder.AddAttribute(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ShowToggleContact));
             builder.AddMarkupContent(11, "<i class=\"ci-navigation mt-n1\"></i> Liên hệ mình\n                ");
             builder.CloseElement();
-            if (IsShow)
+            if (IsShowContact)
             {
                 builder.OpenElement(12, "ul");
-                builder.AddAttribute(13, "class", "dropdown-menu my-1 " + (IsShow ? "show" : string.Empty));
+                builder.AddAttribute(13, "class", "dropdown-menu my-1 " + (IsShowContact ? "show" : string.Empty));
                 builder.AddMarkupContent(14, "<li><a class=\"dropdown-item pb-1\" href=\"mailto:contact@mail.example\"><i class=\"ci-mail\"></i> contact@mail.example</a></li>");
                 builder.CloseElement();
             }
@@ -39,15 +39,15 @@ namespace ShareComponent.Shared
             builder.OpenElement(16, "div");
             builder.AddAttribute(17, "class", "topbar-text dropdown d-md-none ms-auto");
             builder.OpenElement(18, "a");
-            builder.AddAttribute(19, "class", "topbar-link dropdown-toggle " + (IsShow2 ? "show" : string.Empty));
+            builder.AddAttribute(19, "class", "topbar-link dropdown-toggle " + (IsShowCommunity ? "show" : string.Empty));
             builder.AddAttribute(20, "style", "cursor: pointer;");
-            builder.AddAttribute(21, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ShowToggle2));
+            builder.AddAttribute(21, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ShowToggleCommunity));
             builder.AddMarkupContent(22, "<i class=\"ci-discord mt-n1\"></i>Discord <i class=\"ci-facebook mt-n1\"></i>Facebook\n            ");
             builder.CloseElement();
-            if (IsShow2)
+            if (IsShowCommunity)
             {
                 builder.OpenElement(23, "ul");
-                builder.AddAttribute(24, "class", "dropdown-menu dropdown-menu-end " + (IsShow2 ? "show" : string.Empty));
+                builder.AddAttribute(24, "class", "dropdown-menu dropdown-menu-end " + (IsShowCommunity ? "show" : string.Empty));
                 builder.AddMarkupContent(25, "<li><a class=\"dropdown-item\" target=\"_blank\" href=\"https://discord.gg/communityinvite\"><i class=\"ci-discord mt-n1\"></i> Tham gia Discord</a></li>\n                    ");
                 builder.AddMarkupContent(26, "<li><a class=\"dropdown-item\" target=\"_blank\" href=\"https://www.facebook.com/groups/000000000000000\"><i class=\"ci-facebook mt-n1\"></i> Tham gia Facebook</a></li>");
                 builder.CloseElement();
@@ -59,24 +59,24 @@ namespace ShareComponent.Shared
             builder.CloseElement();
         }
 
-        public void ShowToggle()
+        public void ShowToggleContact()
         {
-            if (IsShow)
+            if (IsShowContact)
             {
-                IsShow = false;
+                IsShowContact = false;
                 return;
             }
-            IsShow = true;
+            IsShowContact = true;
         }
 
-        public void ShowToggle2()
+        public void ShowToggleCommunity()
         {
-            if (IsShow2)
+            if (IsShowCommunity)
             {
-                IsShow2 = false;
+                IsShowCommunity = false;
                 return;
             }
-            IsShow2 = true;
+            IsShowCommunity = true;
         }
     }
 }
