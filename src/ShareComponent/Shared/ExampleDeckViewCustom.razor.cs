@@ -83,7 +83,7 @@ namespace ShareComponent.Shared
         public string Price;
         public void CalculatePrice()
         {
-            double num = mainDeckCardCount + ExtraDeckCardCount + SideDeckCardList.Count;
+            double count = mainDeckCardCount + ExtraDeckCardCount + SideDeckCardList.Count;
             int price = 0;
             if (PrintSettingId == PrintSettings.Ink.GetIntValue())
             {
@@ -93,7 +93,7 @@ namespace ShareComponent.Shared
             {
                 price = PrintPrices.Ultimate.GetIntValue();
             }
-            Price = (num * price).ConvertCurrenct();
+            Price = (count * price).ConvertCurrenct();
             StateHasChanged();
         }
         public async Task OpenModal(Card card)
@@ -124,10 +124,10 @@ namespace ShareComponent.Shared
                 CardList = res.Where(c => Deck.CardIDList.Exists(d => d == c.CardId)).ToList();
                 foreach (var item in CardList.ToList())
                 {
-                    var num = Deck.CardIDList?.Count(c => c == item.CardId);
-                    if (num > 1)
+                    var copyCount = Deck.CardIDList?.Count(c => c == item.CardId);
+                    if (copyCount > 1)
                     {
-                        for (var i = 0; i < num - 1; i++)
+                        for (var i = 0; i < copyCount - 1; i++)
                         {
                             CardList.Add(item);
                         }
@@ -146,10 +146,10 @@ namespace ShareComponent.Shared
                     SideDeckCardList = side;
                     foreach (var item in side.ToList())
                     {
-                        var num = Deck?.SideDeckCardIDList?.Count(c => c == item.CardId);
-                        if (num > 1)
+                        var copyCount = Deck?.SideDeckCardIDList?.Count(c => c == item.CardId);
+                        if (copyCount > 1)
                         {
-                            for (var i = 0; i < num - 1; i++)
+                            for (var i = 0; i < copyCount - 1; i++)
                             {
                                 SideDeckCardList.Add(item);
                             }
