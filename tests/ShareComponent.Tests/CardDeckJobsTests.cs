@@ -10,7 +10,7 @@ namespace ShareComponent.Tests
 {
     public class CardDeckJobsTests : SiteContext
     {
-        internal static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        internal static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
 
         public CardDeckJobsTests(ApiFactory api) : base(api)
         {

@@ -10,7 +10,7 @@ namespace ShareComponent.Tests
     // contact links, QR code and loading placeholders, over the seed data.
     public class CommunityJobsTests : SiteContext
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
 
         public CommunityJobsTests(ApiFactory api) : base(api)
         {

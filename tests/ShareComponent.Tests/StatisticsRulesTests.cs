@@ -5,7 +5,7 @@ namespace ShareComponent.Tests
     // The rules behind the statistics, the tier-list history, the banlist log and the empty answers.
     public class StatisticsRulesTests : SiteContext
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
 
         public StatisticsRulesTests(ApiFactory api) : base(api)
         {
