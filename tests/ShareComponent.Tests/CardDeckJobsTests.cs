@@ -10,8 +10,6 @@ namespace ShareComponent.Tests
 {
     public class CardDeckJobsTests : SiteContext
     {
-        internal static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
-
         public CardDeckJobsTests(ApiFactory api) : base(api)
         {
         }

@@ -10,8 +10,6 @@ namespace ShareComponent.Tests
     // contact links, QR code and loading placeholders, over the seed data.
     public class CommunityJobsTests : SiteContext
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
-
         public CommunityJobsTests(ApiFactory api) : base(api)
         {
         }

@@ -10,8 +10,6 @@ namespace ShareComponent.Tests
 {
     public class DeckRulesTests : SiteContext
     {
-        private static readonly TimeSpan Wait = CardDeckJobsTests.Wait;
-
         public DeckRulesTests(ApiFactory api) : base(api)
         {
         }

@@ -15,7 +15,7 @@ namespace ShareComponent.Tests
                 .Add(x => x.archetype, "Dark Magician")
                 .Add(x => x.gameplay, "duel-links"));
 
-            cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll("a[href^='/deck/details/']")), TimeSpan.FromSeconds(30));
+            cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll("a[href^='/deck/details/']")), Wait);
             var deckLinks = cut.FindAll("a[href^='/deck/details/']").Select(a => a.GetAttribute("href")).Distinct().ToList();
             Assert.Equal(new[] { "/deck/details/5", "/deck/details/4" }, deckLinks);
         }

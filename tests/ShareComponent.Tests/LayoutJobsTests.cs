@@ -10,8 +10,6 @@ namespace ShareComponent.Tests
     // the home page and a format's menus.
     public class LayoutJobsTests : SiteContext
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
-
         public LayoutJobsTests(ApiFactory api) : base(api)
         {
         }
@@ -313,7 +311,7 @@ namespace ShareComponent.Tests
 
             cut.FindAll("a.navbar-tool").Single(a => a.TextContent.Contains("Đăng xuất")).Click();
 
-            cut.WaitForAssertion(() => Assert.Single(cut.FindAll("a.navbar-tool[href='Account/Login']")), TimeSpan.FromSeconds(30));
+            cut.WaitForAssertion(() => Assert.Single(cut.FindAll("a.navbar-tool[href='Account/Login']")), Wait);
             Assert.Empty(cut.FindAll("a[href='/account/information']"));
         }
     }

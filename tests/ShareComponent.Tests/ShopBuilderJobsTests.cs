@@ -27,8 +27,6 @@ namespace ShareComponent.Tests
     // What the shop, the deck builder and the combo jobs share: the local storage, the waits, the API's answers.
     public abstract class ShopContext : SiteContext
     {
-        protected static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
-
         protected ShopContext(ApiFactory api, string email = null) : base(api, email)
         {
             Services.AddScoped<ILocalStorage, MemoryStorage>();

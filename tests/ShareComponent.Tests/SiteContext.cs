@@ -19,6 +19,9 @@ namespace ShareComponent.Tests
     // with the given user, Radzen's services; JS interop is loose.
     public abstract class SiteContext : BunitContext, IClassFixture<ApiFactory>
     {
+        // How long a test waits for the API's answers to be rendered.
+        protected static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
+
         protected readonly ApiFactory Api;
         protected readonly BunitPersistentComponentState State;
 

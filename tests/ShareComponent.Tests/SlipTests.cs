@@ -16,7 +16,7 @@ namespace ShareComponent.Tests
         {
             var cut = Render<TournamentDeckStatistics>(p => p.Add(x => x.id, 1).Add(x => x.gameplay, "duel-links"));
 
-            cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll("a[href*='/skills/']")), TimeSpan.FromSeconds(30));
+            cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll("a[href*='/skills/']")), Wait);
             Assert.All(cut.FindAll("a[href*='/skills/']"), a => Assert.StartsWith("/gameplay/duel-links/skills/", a.GetAttribute("href")));
         }
 

@@ -5,8 +5,6 @@ namespace ShareComponent.Tests
     // The rules behind the statistics, the tier-list history, the banlist log and the empty answers.
     public class StatisticsRulesTests : SiteContext
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
-
         public StatisticsRulesTests(ApiFactory api) : base(api)
         {
         }
